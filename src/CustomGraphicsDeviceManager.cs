@@ -24,11 +24,10 @@ namespace WindowsGame1
         }
 
         /// <summary>
-        /// Runs after the base ranking so removals keep the base order of the remaining devices.
+        /// Removals keep the order of the remaining devices.
         /// </summary>
-        protected override void RankDevices(List<GraphicsDeviceInformation> foundDevices)
+        protected void RankDevices(List<GraphicsDeviceInformation> foundDevices)
         {
-            base.RankDevices(foundDevices);
 
             if (wideScreenOnly)
             {

@@ -78,7 +78,7 @@ namespace WindowsGame1
                         p1.Draw(graphics.GraphicsDevice);
                         
                       
-                        foreach (player a in this.gamers)
+                        foreach (player a in gamers)
                         {
                             if (a.active)
                                 a.Draw(PlaygroundBatch);
@@ -173,7 +173,7 @@ namespace WindowsGame1
                         p1.Draw(graphics.GraphicsDevice);
 
 
-                        foreach (player a in this.gamers)
+                        foreach (player a in gamers)
                         {
                             if (a.active)
                                 a.Draw(PlaygroundBatch);
@@ -182,7 +182,7 @@ namespace WindowsGame1
 
                         // Projectiles are drawn in a second pass after every active player, so
                         // each projectile appears above all fighters and not only above its owner.
-                        foreach (player a in this.gamers)
+                        foreach (player a in gamers)
                         {
                             if (a.active)
                                 a.DrawProjectiles(PlaygroundBatch);
@@ -218,18 +218,18 @@ namespace WindowsGame1
 
 
                             SpriteEffects se = SpriteEffects.None;
-                            Color spell_color = gamers[this.playerSUPER_Index].tint;
+                            Color spell_color = gamers[playerSUPER_Index].tint;
                             // The player's tint is drawn fully opaque here, so the super portrait
                             // is never translucent, whatever alpha the player tint carries.
                             spell_color.A = 255;
-                            if (gamers[this.playerSUPER_Index].facing_left)
+                            if (gamers[playerSUPER_Index].facing_left)
                                 se = SpriteEffects.FlipHorizontally;
 
                             // The character name has its hyphens removed before being parsed
                             // case-insensitively against the characters enum, and the resulting
                             // value indexes char_actions. A name that does not match any member
                             // makes Enum.Parse throw and ends the frame.
-                            PlaygroundBatch.Draw(char_actions[(int)Enum.Parse(typeof(characters), gamers[this.playerSUPER_Index].character.Replace("-", ""), true)],
+                            PlaygroundBatch.Draw(char_actions[(int)Enum.Parse(typeof(characters), gamers[playerSUPER_Index].character.Replace("-", ""), true)],
                               new Rectangle(graphics.PreferredBackBufferWidth / 2 - sswidth / 2, (graphics.PreferredBackBufferHeight / 2 - ssheight / 2),
                             sswidth, ssheight), null, spell_color, 0, Vector2.Zero, se, 0);
 
@@ -981,7 +981,7 @@ namespace WindowsGame1
                         // The selection backdrop is skipped in Arcade and TeamVS until
                         // single_player_Defeated is set, so those modes show only s_screen at
                         // first.
-                        if ((Gtype != GameType.Arcade && Gtype != GameType.TeamVS) || single_player_Defeated)
+                        if ((Gtype != GameType.Single && Gtype != GameType.TeamVS) || single_player_Defeated)
                             DrawTitle(TitleBatch, this.selectscreen);
 
                         s_screen.Display(TitleBatch, view);

@@ -28,6 +28,49 @@ namespace WindowsGame1
         }
 
         /// <summary>
+        /// The main menu items, in the order the StartMenu handler acts on them.
+        /// </summary>
+        private enum startMenuItems
+        {
+            START_BATTLE,
+            START_VERSUS,
+            START_ASSAULT,
+            START_PRACTICE,
+            START_INSTRUAL,
+            START_OPTION,
+            START_QUIT,
+            MAX_START_ITEMS
+        }
+
+        /// <summary>
+        /// The game-mode menu items.
+        /// </summary>
+        private enum menu_mode_items
+        {
+            MENU_EZ_MODE,
+            MENU_STD_MODE,
+            MAX_MENU_MODE_ITEMS
+        }
+
+        /// <summary>
+        /// The continue menu items.
+        /// </summary>
+        private enum menu_continue_items
+        {
+            MENU_YES,
+            MENU_NO,
+            MAX_MENU_CON_ITEMS
+        }
+
+        /// <summary>
+        /// Controller slots; CON1 is player one's slot in gamers.
+        /// </summary>
+        private enum controllers
+        {
+            CON1
+        }
+
+        /// <summary>
         /// Creates the Pause menu.
         /// </summary>
         public void CreatePauseMenu()

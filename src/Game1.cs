@@ -245,7 +245,7 @@ namespace WindowsGame1
                         case (int)characters.bigguy:
                                 scale = .8f;
                         break;
-                        case (int)characters.j_maik_bot:
+                        case (int)characters.jmaikbot:
                                 scale = 1.1f;
                         break;
                         case (int)characters.ant:
@@ -333,7 +333,7 @@ namespace WindowsGame1
                         if (gamers[i].active)
                         {
                             PlayMusic(ref smusic, "selmusic");
-                            if ((Gtype == GameType.Arcade || Gtype == GameType.TeamVS))
+                            if ((Gtype == GameType.Single || Gtype == GameType.TeamVS))
                                 if ((gamers[i].character.ToLower().Equals("yaatom"))&& gamers[i].AI )
                                         {
                                             gamers[i].health  = 200;
@@ -447,7 +447,9 @@ namespace WindowsGame1
         }
 
 
-        protected override void LoadGraphicsContent(bool loadAllContent)
+        protected override void LoadContent() { LoadGraphicsContent(true); }
+
+        protected void LoadGraphicsContent(bool loadAllContent)
         {
 
 
@@ -597,8 +599,8 @@ namespace WindowsGame1
 
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1f, 1f);
 
-                quadEffect = new BasicEffect(graphics.GraphicsDevice, null);
-                sFX = new BasicEffect(graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(graphics.GraphicsDevice);
+                sFX = new BasicEffect(graphics.GraphicsDevice);
 
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = worldMatrix;
@@ -624,7 +626,7 @@ namespace WindowsGame1
                 sFX.GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
                 sFX.Alpha = 1.0f;
 
-                quadVertexDec1 = new VertexDeclaration(graphics.GraphicsDevice, VertexPositionNormalTexture.VertexElements);
+                quadVertexDec1 = new VertexDeclaration(VertexPositionNormalTexture.VertexElements);
 
                 // The flag is set before Abort because Abort ends this thread at this point, and
                 // nothing after it runs.
@@ -655,7 +657,9 @@ namespace WindowsGame1
             return retArea;
         }
         
-        protected override void UnloadGraphicsContent(bool unloadAllContent)
+        protected override void UnloadContent() { UnloadGraphicsContent(true); }
+
+        protected void UnloadGraphicsContent(bool unloadAllContent)
         {
             if (unloadAllContent)
             {

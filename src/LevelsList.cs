@@ -36,7 +36,9 @@ namespace WindowsGame1
         ant,
         fosforo,
         jmaikbot,
-        yaatom
+        yaatom,
+        RUBIN,
+        ABX
     }
 
     //needed to create an game sequence

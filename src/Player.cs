@@ -1844,7 +1844,7 @@ namespace WindowsGame1
                     {
                         // The yaatom bot can only start its super in Arcade mode at difficulty
                         // above 6, and only once superTimer has finished.
-                        if (Game1.Gtype == GameType.Arcade && power >= 100 && Game1.GameDifficulty > 6 && superTimer.TimerDone())
+                        if (Game1.Gtype == GameType.Single && power >= 100 && Game1.GameDifficulty > 6 && superTimer.TimerDone())
                         {
                             power -= 90;     
                             gobjects.PlaySound(ref Game1.superCue, "super",ref Game1.SBank);
@@ -2739,7 +2739,7 @@ namespace WindowsGame1
 
 
                             //no else/if conditions...need to apply momentum
-                            if (controller_state[(int)pdirection.right])
+                            if (controller_state[(int)control.right])
                             {
                                 // Walking also builds power at PTIME_RATE per ms.
                                 power += (PTIME_RATE * 1) * gt.ElapsedGameTime.Milliseconds;
@@ -2803,7 +2803,7 @@ namespace WindowsGame1
                                 
 
                             }
-                            else if (controller_state[(int)pdirection.left])
+                            else if (controller_state[(int)control.left])
                             {
                                 power += (PTIME_RATE * 1) * gt.ElapsedGameTime.Milliseconds;
 
@@ -2871,7 +2871,7 @@ namespace WindowsGame1
                             }
 
 
-                            if (controller_state[(int)pdirection.up] && touching_ground)
+                            if (controller_state[(int)control.up] && touching_ground)
                             {
                                 // A jump needs the ground, no block and no special-input mode.
                                 if (touching_ground && player_state != action.block && !input_mode)
@@ -2959,14 +2959,14 @@ namespace WindowsGame1
                         // instead.
                         if (!AI)
                         {
-                            if (controller_state[(int)pdirection.right])
+                            if (controller_state[(int)control.right])
                             {
                                 if (scaleX < 0)
                                     scaleX *= -1;
 
                                 Facing();
                             }
-                            else if (controller_state[(int)pdirection.left])
+                            else if (controller_state[(int)control.left])
                             {
                                 if (scaleX > 0)
                                     scaleX *= -1;
@@ -3167,27 +3167,27 @@ namespace WindowsGame1
                     }
 
                     if (x_left > 0 || controller_state[23])
-                        controller_state[(int)pdirection.right] = true;
+                        controller_state[(int)control.right] = true;
                     else if (x_left < 0 || controller_state[22])
-                        controller_state[(int)pdirection.left] = true;
+                        controller_state[(int)control.left] = true;
 
                     if (y_left > 0 || controller_state[20])
-                        controller_state[(int)pdirection.up] = true;
+                        controller_state[(int)control.up] = true;
                     else if (y_left < 0 || controller_state[21])
-                        controller_state[(int)pdirection.down] = true;
+                        controller_state[(int)control.down] = true;
 
                     // Diagonals are built here: 4 is up-left, 5 is up-right, 6 is down-left, 7 is
                     // down-right. They match the diagonal entries used in the special-move tables.
-                    controller_state[5] = (controller_state[(int)pdirection.up] && controller_state[(int)pdirection.right]) ||
+                    controller_state[5] = (controller_state[(int)control.up] && controller_state[(int)control.right]) ||
                                          ((controller_state[20] && controller_state[23]));
 
-                    controller_state[7] = (controller_state[(int)pdirection.down] && controller_state[(int)pdirection.right]) ||
+                    controller_state[7] = (controller_state[(int)control.down] && controller_state[(int)control.right]) ||
                                          ((controller_state[21] && controller_state[23]));
 
-                    controller_state[4] = (controller_state[(int)pdirection.up] && controller_state[(int)pdirection.left]) ||
+                    controller_state[4] = (controller_state[(int)control.up] && controller_state[(int)control.left]) ||
                                          ((controller_state[20] && controller_state[22]));
 
-                    controller_state[6] = (controller_state[(int)pdirection.down] && controller_state[(int)pdirection.left]) ||
+                    controller_state[6] = (controller_state[(int)control.down] && controller_state[(int)control.left]) ||
                                          ((controller_state[21] && controller_state[22]));
 
 
@@ -3286,7 +3286,7 @@ namespace WindowsGame1
                     //hack code to prevent double call back/multiple call back events from start key
                     if (Game1.Gstate == GameState.PlayGame && active && !Game1.paused &&
                         Game1.Gtype != GameType.Practice && Game1.Gtype != GameType.Options &&
-                        Game1.Gtype != GameType.Arcade && Game1.Gtype != GameType.TeamVS)
+                        Game1.Gtype != GameType.Single && Game1.Gtype != GameType.TeamVS)
                     {
                         controller_state[18] = true;
                         StartReleased = true;

@@ -58,7 +58,7 @@ namespace WindowsGame1 {
         }
 
         public override void LoadTextures(GraphicsDevice device, ref ContentManager content) {
-            projectile1.Load(device, ref content, fx_path + pname + "\\textures\\" + pname, 1, 1, 1, AnimatedTexture.TextureType.Continuous, tint, new Vector2(1.0f, 6.0f), 0.0f);
+            projectile1.Load(device, ref content, fx_path + pname + "\\textures\\" + pname, 1, 1, 1, TextureType.Continuous, tint, new Vector2(1.0f, 6.0f), 0.0f);
             LoadSound();
         }
 

@@ -14,6 +14,7 @@ namespace WindowsGame1
         pwrup, pause, start,
         back, dup, ddown, 
         dleft, dright, guide,
-        none
+        none, option1, option2,
+        scroll_left, scroll_right
     }
 }

@@ -62,7 +62,7 @@ namespace WindowsGame1
                 quad = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 1.0f, 1.0f);
                 // Needs Game1.graphics and the Game1 matrices to be set up before any gobjects
                 // subclass that calls this is constructed.
-                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice, null);
+                quadEffect = new BasicEffect(Game1.graphics.GraphicsDevice);
                 quadEffect.VertexColorEnabled = false;
                 quadEffect.World = Game1.worldMatrix;
                 quadEffect.View = Game1.viewMatrix;
