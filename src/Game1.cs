@@ -628,10 +628,8 @@ namespace WindowsGame1
 
                 quadVertexDec1 = new VertexDeclaration(VertexPositionNormalTexture.VertexElements);
 
-                // The flag is set before Abort because Abort ends this thread at this point, and
-                // nothing after it runs.
+                // The flag is set last; the thread ends when this method returns.
                 threadLoadDone1 = true;
-                myThread.Abort();
 
 
    
@@ -775,6 +773,8 @@ namespace WindowsGame1
             #region stream_reader
 
             string line = "";
+            // The callers build Windows paths; System.IO elsewhere takes a backslash as part of a name.
+            fileN = fileN.Replace('\\', Path.DirectorySeparatorChar);
             try
             {
 
