@@ -2470,10 +2470,10 @@ namespace WindowsGame1
                     m_AudioEngine.Dispose();
                     m_SoundBank.Dispose();
                     m_WaveBank.Dispose();
-                    // The loader threads are aborted so the process can exit while a load is still
-                    // running.
-                    if (myThread != null) myThread.Abort();
-                    if (myThread2 != null) myThread2.Abort();
+                    // A loader thread still running is made a background thread, so the process can
+                    // exit while a load is still running.
+                    if (myThread != null && myThread.IsAlive) myThread.IsBackground = true;
+                    if (myThread2 != null && myThread2.IsAlive) myThread2.IsBackground = true;
                     Exit();
                     break;
             }

@@ -230,9 +230,8 @@ namespace WindowsGame1
         {
             try
             {
-                // Covers every enum value from 0 through queeve, so queeve must stay the last
-                // character.
-                for (int b = 0; b<= (int)characters.queeve;b++)
+                // Covers every character, 0 through yaatom.
+                for (int b = 0; b<= (int)characters.yaatom;b++)
                 {
                     
                      
@@ -585,7 +584,7 @@ namespace WindowsGame1
                 GameSaveRequested = false;
                 // Loads one action image per character in enum order, so char_actions indexes
                 // match the enum values.
-                for (int i = 0; i <= (int)characters.queeve; i++)
+                for (int i = 0; i <= (int)characters.yaatom; i++)
                 {
                     String name = ((characters)(i)).ToString();
                     // The enum name cannot contain a hyphen, so it is mapped to the hyphenated

@@ -2744,7 +2744,7 @@ namespace WindowsGame1
                                 // Walking also builds power at PTIME_RATE per ms.
                                 power += (PTIME_RATE * 1) * gt.ElapsedGameTime.Milliseconds;
                                 
-                                if (Game1.current_bg.ToString().Equals("water"))
+                                if (((bg)Game1.current_bg).ToString().Equals("water"))
                                 {
                                     if (Game1.myLevelSoundFX == null)
                                     {
@@ -2807,7 +2807,7 @@ namespace WindowsGame1
                             {
                                 power += (PTIME_RATE * 1) * gt.ElapsedGameTime.Milliseconds;
 
-                                if (Game1.current_bg.ToString().Equals("water"))
+                                if (((bg)Game1.current_bg).ToString().Equals("water"))
                                 {
                                     if (Game1.myLevelSoundFX == null)
                                     {
@@ -3972,7 +3972,7 @@ namespace WindowsGame1
 
                 ProcessSuper();
 
-                if (Game1.current_bg.ToString().Equals("water") && moving)
+                if (((bg)Game1.current_bg).ToString().Equals("water") && moving)
                 {
                     // S_BLOCK_BREAKD (200) is used here as the bubble quad size.
                     Rectangle source = new Rectangle(0, 0, S_BLOCK_BREAKD, S_BLOCK_BREAKD);
