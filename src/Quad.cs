@@ -225,7 +225,7 @@ namespace WindowsGame1
             Indexes[0] = 0;
             Indexes[1] = 1;
             Indexes[2] = 2;
-            Indexes[3] = 2;
+            Indexes[3] = 3;
             Indexes[4] = 1;
             Indexes[5] = 3;
         }
