@@ -1,6 +1,7 @@
 extern alias Game;
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Microsoft.Xna.Framework;
@@ -8,6 +9,7 @@ using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game::WindowsGame1;
 using GamePad = Game::Microsoft.Xna.Framework.Input.GamePad;
+using Guide = Game::Microsoft.Xna.Framework.GamerServices.Guide;
 
 namespace WindowsGame1.Tests
 {
@@ -19,6 +21,17 @@ namespace WindowsGame1.Tests
             .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", System.Reflection.BindingFlags.Static |
             System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
         GameTime time = new GameTime();
+        /// <summary>Every state the game has been in, in order of first visit.</summary>
+        public readonly List<GameState> Seen = new List<GameState>();
+        /// <summary>What the boot screen showed.</summary>
+        public string BootText;
+
+        protected override void Update(GameTime gameTime)
+        {
+            if (!Seen.Contains(Gstate)) Seen.Add(Gstate);
+            if (Gstate == GameState.Booting) BootText = endingText;
+            base.Update(gameTime);
+        }
 
         public void Step(double ms = 50)
         {
@@ -43,13 +56,89 @@ namespace WindowsGame1.Tests
             return condition();
         }
 
-        /// <summary>Holds the buttons for one step, then lets go for one.</summary>
+        /// <summary>
+        /// Presses the buttons as a person does: the pad is read, then held past the 200 ms windows
+        /// in which menus read input once, then let go and read again.
+        /// </summary>
         public void Press(PlayerIndex player, params Buttons[] buttons)
         {
             GamePad.Pressed[(int)player] = GamePad.State(buttons);
-            Step();
+            Step(1);
+            Step(250);
             GamePad.Pressed[(int)player] = GamePad.State();
-            Step();
+            Step(1);
+            Step(1);
+        }
+
+        public void Press(params Buttons[] buttons) { Press(PlayerIndex.One, buttons); }
+
+        /// <summary>Back at the title screen: after the start the first time, else through QuitToMain.</summary>
+        public void Title()
+        {
+            if (Gstate != GameState.StartScreen && Gstate != GameState.None && Gstate != GameState.Booting &&
+                Gstate != GameState.LoadTextures && Gstate != GameState.Started && Gstate != GameState.FMV)
+                Gstate = GameState.QuitToMain;
+            Assert.True(Until(() => Gstate == GameState.StartScreen, 120000), "title: " + Gstate);
+        }
+
+        public void OpenMainMenu()
+        {
+            Title();
+            Press(Buttons.A);
+            Assert.True(Until(() => Gstate == GameState.StartMenu), "menu: " + Gstate);
+        }
+
+        /// <summary>The main menu's entry, picked with the stick and A (the first time through sign-in).</summary>
+        public void MainMenu(int entry)
+        {
+            OpenMainMenu();
+            while (startMenuPosition != entry) Press(Buttons.LeftThumbstickDown);
+            Press(Buttons.A);
+        }
+
+        /// <summary>Moves a player's select cursor from the first cell to the cell (two columns) and takes it with A.</summary>
+        public void Pick(PlayerIndex player, int cell)
+        {
+            for (int row = 0; row < cell / 2; row++) Press(player, Buttons.LeftThumbstickDown);
+            if (cell % 2 == 1) Press(player, Buttons.LeftThumbstickRight);
+            Press(player, Buttons.A);
+        }
+
+        /// <summary>Arcade (menu entry 0), Beginner or Classic, the fighter in the cell, up to the fight.</summary>
+        public void Arcade(int cell, bool beginner = true)
+        {
+            MainMenu(0);
+            Assert.True(Until(() => Gstate == GameState.ModeMenu));
+            if (!beginner) Press(Buttons.LeftThumbstickDown);
+            Press(Buttons.A);
+            Assert.True(Until(() => Gstate == GameState.SelectScreen));
+            Press(Buttons.Start);
+            Pick(PlayerIndex.One, cell);
+            Press(Buttons.A);
+            if (Until(() => Gstate == GameState.Prelude, 3000)) Press(Buttons.A);
+            Assert.True(Until(() => Gstate == GameState.PlayGame, 120000), "fight: " + Gstate);
+        }
+
+        /// <summary>Versus (menu entry 1) between the fighters in the cells, one a player, up to the fight.</summary>
+        public void Versus(int stage, params int[] cells)
+        {
+            MainMenu(1);
+            Assert.True(Until(() => Gstate == GameState.SelectScreen));
+            for (int i = 0; i < cells.Length; i++) Press((PlayerIndex)i, Buttons.Start);
+            for (int i = 0; i < cells.Length; i++) Pick((PlayerIndex)i, cells[i]);
+            for (int i = 0; i < cells.Length; i++) Press((PlayerIndex)i, Buttons.A);
+            for (int i = 0; i < stage; i++) Press(Buttons.LeftThumbstickRight);
+            Press(Buttons.A);
+            Assert.True(Until(() => Gstate == GameState.PlayGame, 120000), "fight: " + Gstate);
+        }
+
+        /// <summary>Pauses with Start and picks the pause menu's entry.</summary>
+        public void Pause(int entry)
+        {
+            Press(Buttons.Start);
+            Assert.True(Until(() => Gstate == GameState.PauseMenu, 2000), "pause: " + Gstate);
+            while (startMenuPosition != entry) Press(Buttons.LeftThumbstickDown);
+            Press(Buttons.A);
         }
     }
 
@@ -64,6 +153,7 @@ namespace WindowsGame1.Tests
         {
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("WindowsGame1.Tests").FullName);
             for (int i = 0; i < 4; i++) GamePad.Pressed[i] = GamePad.State();
+            Guide.IsTrialMode = false;
             thread = new Thread(() =>
             {
                 foreach (Action action in work.GetConsumingEnumerable()) action();

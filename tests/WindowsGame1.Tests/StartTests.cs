@@ -1,5 +1,8 @@
 extern alias Game;
+using System;
+using System.IO;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game::WindowsGame1;
 
@@ -11,14 +14,61 @@ namespace WindowsGame1.Tests
         readonly GameFixture fixture;
         public StartTests(GameFixture fixture) { this.fixture = fixture; }
 
-        // Jobs 1-3: boot, disclaimer, logo card, intro video, title screen.
+        // Jobs 1-3: boot with the disclaimer, the logo card and the intro video, then the title screen.
         [Fact]
         public void StartReachesTheTitleScreen()
         {
             fixture.Run(game =>
             {
-                Assert.True(game.Until(() => Game1.Gstate == GameState.StartScreen, 120000), Game1.Gstate.ToString() + Game1.myThread.ThreadState);
-                Assert.Contains("fiction", game.endingText + "");
+                game.Title();
+                Assert.Contains("fiction", game.BootText);
+                Assert.Equal(new[] { GameState.Booting, GameState.LoadTextures, GameState.Started, GameState.FMV },
+                    game.Seen.GetRange(game.Seen.IndexOf(GameState.Booting), 4));
+            });
+        }
+
+        // Jobs 4 and 28: the local profile signs in, the storage folder holds both save files, which load.
+        [Fact]
+        public void SignInChoosesStorageAndLoadsTheSaves()
+        {
+            fixture.Run(game =>
+            {
+                game.MainMenu(0);
+                string folder = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "WindowsGame1", "Battle-SX");
+                Assert.True(File.Exists(Path.Combine(folder, "highscores.sav")));
+                Assert.True(File.Exists(Path.Combine(folder, "gamesave.sav")));
+                Assert.Equal(10, Game1.gameDatum.Count);
+            });
+        }
+
+        // Job 5: left idle, the title runs the attract loop: story, a bio, the top-ten table.
+        [Fact]
+        public void IdleTitleCyclesTheAttractLoop()
+        {
+            fixture.Run(game =>
+            {
+                game.Title();
+                Assert.True(game.Until(() => Game1.Gstate == GameState.Intro, 60000));
+                Assert.Contains("tournament", game.endingText);
+                Assert.True(game.Until(() => Game1.Gstate == GameState.Bios, 120000));
+                Assert.DoesNotContain("Moves", game.endingText);
+                Assert.True(game.Until(() => Game1.Gstate == GameState.TopScores, 120000));
+            });
+        }
+
+        // Job 6: the main menu wraps over its seven entries, and B goes back to the title.
+        [Fact]
+        public void MainMenuWrapsAndBReturns()
+        {
+            fixture.Run(game =>
+            {
+                game.OpenMainMenu();
+                game.Press(Buttons.LeftThumbstickUp);
+                Assert.Equal(6, game.startMenuPosition);
+                game.Press(Buttons.LeftThumbstickDown);
+                Assert.Equal(0, game.startMenuPosition);
+                game.Press(Buttons.B);
+                Assert.True(game.Until(() => Game1.Gstate == GameState.StartScreen, 2000));
             });
         }
     }
