@@ -1200,11 +1200,14 @@ namespace WindowsGame1
                                 }
                                 // If the player is still not signed in after the prompt, a "play
                                 // without storage" question is shown. A accepts it and B offers
-                                // sign-in again.
+                                // sign-in again. A signed-in player leaves the sign-in flow.
                                 if (!sign_ed_in)
                                     askStorage = true;
                                 else
+                                {
                                     DoneCrap = true;
+                                    signIN = false;
+                                }
                             }
                             else
                             {

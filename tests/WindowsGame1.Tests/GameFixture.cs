@@ -26,9 +26,13 @@ namespace WindowsGame1.Tests
         /// <summary>What the boot screen showed.</summary>
         public string BootText;
 
+        /// <summary>The states since the last press.</summary>
+        public readonly List<GameState> Trail = new List<GameState>();
+
         protected override void Update(GameTime gameTime)
         {
             if (!Seen.Contains(Gstate)) Seen.Add(Gstate);
+            if (!Trail.Contains(Gstate)) Trail.Add(Gstate);
             if (Gstate == GameState.Booting) BootText = endingText;
             base.Update(gameTime);
         }
@@ -58,19 +62,41 @@ namespace WindowsGame1.Tests
 
         /// <summary>
         /// Presses the buttons as a person does: the pad is read, then held past the 200 ms windows
-        /// in which menus read input once, then let go and read again.
+        /// in which the select screen reads input once, then let go and read again.
         /// </summary>
-        public void Press(PlayerIndex player, params Buttons[] buttons)
+        public void Press(PlayerIndex player, params Buttons[] buttons) { Press(player, 250, buttons); }
+
+        public void Press(PlayerIndex player, double holdMs, params Buttons[] buttons)
         {
+            Trail.Clear();
             GamePad.Pressed[(int)player] = GamePad.State(buttons);
             Step(1);
-            Step(250);
+            Step(holdMs);
             GamePad.Pressed[(int)player] = GamePad.State();
             Step(1);
             Step(1);
         }
 
-        public void Press(params Buttons[] buttons) { Press(PlayerIndex.One, buttons); }
+        /// <summary>A short press, for the menus that repeat a held direction every 150 ms.</summary>
+        public void Tap(params Buttons[] buttons) { Press(gamers[0].player_num, 100, buttons); }
+
+        /// <summary>Presses on the pad of the player in slot 0, who drives the menus.</summary>
+        public void Press(params Buttons[] buttons) { Press(gamers[0].player_num, buttons); }
+
+        /// <summary>The pad of the player in the slot (joining and taking over the menus swap pads).</summary>
+        public static PlayerIndex Pad(int slot) { return gamers[slot].player_num; }
+
+        /// <summary>Asserts the game has been in the state since the last press, stepping up to maxMs for it.</summary>
+        public void Expect(GameState state, double maxMs = 2000)
+        {
+            Assert.True(Reached(state, maxMs), "expected " + state + ", went " + string.Join(" > ", Trail));
+        }
+
+        /// <summary>Whether the game has been in the state since the last press, stepping up to maxMs for it.</summary>
+        public bool Reached(GameState state, double maxMs = 2000)
+        {
+            return Until(() => Trail.Contains(state), maxMs);
+        }
 
         /// <summary>Back at the title screen: after the start the first time, else through QuitToMain.</summary>
         public void Title()
@@ -92,7 +118,8 @@ namespace WindowsGame1.Tests
         public void MainMenu(int entry)
         {
             OpenMainMenu();
-            while (startMenuPosition != entry) Press(Buttons.LeftThumbstickDown);
+            for (int i = 0; i < 7 && startMenuPosition != entry; i++) Tap(Buttons.LeftThumbstickDown);
+            Assert.Equal(entry, startMenuPosition);
             Press(Buttons.A);
         }
 
@@ -104,40 +131,47 @@ namespace WindowsGame1.Tests
             Press(player, Buttons.A);
         }
 
-        /// <summary>Arcade (menu entry 0), Beginner or Classic, the fighter in the cell, up to the fight.</summary>
-        public void Arcade(int cell, bool beginner = true)
+        /// <summary>A main menu entry through the game-mode choice (Beginner or Classic) to character select.</summary>
+        public void SelectScreen(int entry, bool beginner = true)
         {
-            MainMenu(0);
-            Assert.True(Until(() => Gstate == GameState.ModeMenu));
-            if (!beginner) Press(Buttons.LeftThumbstickDown);
-            Press(Buttons.A);
-            Assert.True(Until(() => Gstate == GameState.SelectScreen));
-            Press(Buttons.Start);
-            Pick(PlayerIndex.One, cell);
+            MainMenu(entry);
+            if (Until(() => Gstate == GameState.ModeMenu, 1000))
+            {
+                if (!beginner) Press(Buttons.LeftThumbstickDown);
+                Press(Buttons.A);
+            }
+            Assert.True(Until(() => Gstate == GameState.SelectScreen), "select: " + Gstate);
+        }
+
+        /// <summary>
+        /// The players join (Start where not yet in), pick the fighters in the cells and their first
+        /// colour, and player one picks the stage where the mode asks for one; then up to the fight.
+        /// </summary>
+        public void Fight(int entry, int stage, params int[] cells)
+        {
+            SelectScreen(entry);
+            for (int i = 0; i < cells.Length; i++)
+                if (!s_screen.selector[i].active) Press(Pad(i), Buttons.Start);
+            for (int i = 0; i < cells.Length; i++) Pick(Pad(i), cells[i]);
+            for (int i = 0; i < cells.Length; i++) Press(Pad(i), Buttons.A);
+            for (int i = 0; i < stage; i++) Press(Buttons.LeftThumbstickRight);
             Press(Buttons.A);
             if (Until(() => Gstate == GameState.Prelude, 3000)) Press(Buttons.A);
             Assert.True(Until(() => Gstate == GameState.PlayGame, 120000), "fight: " + Gstate);
         }
 
-        /// <summary>Versus (menu entry 1) between the fighters in the cells, one a player, up to the fight.</summary>
-        public void Versus(int stage, params int[] cells)
-        {
-            MainMenu(1);
-            Assert.True(Until(() => Gstate == GameState.SelectScreen));
-            for (int i = 0; i < cells.Length; i++) Press((PlayerIndex)i, Buttons.Start);
-            for (int i = 0; i < cells.Length; i++) Pick((PlayerIndex)i, cells[i]);
-            for (int i = 0; i < cells.Length; i++) Press((PlayerIndex)i, Buttons.A);
-            for (int i = 0; i < stage; i++) Press(Buttons.LeftThumbstickRight);
-            Press(Buttons.A);
-            Assert.True(Until(() => Gstate == GameState.PlayGame, 120000), "fight: " + Gstate);
-        }
+        public void Arcade(int cell) { Fight(0, 0, cell); }
+
+        public void Versus(int stage, params int[] cells) { Fight(1, stage, cells); }
 
         /// <summary>Pauses with Start and picks the pause menu's entry.</summary>
         public void Pause(int entry)
         {
             Press(Buttons.Start);
             Assert.True(Until(() => Gstate == GameState.PauseMenu, 2000), "pause: " + Gstate);
-            while (startMenuPosition != entry) Press(Buttons.LeftThumbstickDown);
+            Step();
+            for (int i = 0; i < 6 && startMenuPosition != entry; i++) Tap(Buttons.LeftThumbstickDown);
+            Assert.Equal(entry, startMenuPosition);
             Press(Buttons.A);
         }
     }

@@ -48,11 +48,11 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.Title();
-                Assert.True(game.Until(() => Game1.Gstate == GameState.Intro, 60000));
+                game.Expect(GameState.Intro, 60000);
                 Assert.Contains("tournament", game.endingText);
-                Assert.True(game.Until(() => Game1.Gstate == GameState.Bios, 120000));
+                game.Expect(GameState.Bios, 120000);
                 Assert.DoesNotContain("Moves", game.endingText);
-                Assert.True(game.Until(() => Game1.Gstate == GameState.TopScores, 120000));
+                game.Expect(GameState.TopScores, 120000);
             });
         }
 
@@ -63,12 +63,12 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.OpenMainMenu();
-                game.Press(Buttons.LeftThumbstickUp);
+                game.Tap(Buttons.LeftThumbstickUp);
                 Assert.Equal(6, game.startMenuPosition);
-                game.Press(Buttons.LeftThumbstickDown);
+                game.Tap(Buttons.LeftThumbstickDown);
                 Assert.Equal(0, game.startMenuPosition);
                 game.Press(Buttons.B);
-                Assert.True(game.Until(() => Game1.Gstate == GameState.StartScreen, 2000));
+                game.Expect(GameState.StartScreen, 2000);
             });
         }
     }
