@@ -47,9 +47,16 @@ namespace WindowsGame1.Tests
 
         /// <summary>
         /// Steps until the condition holds; false after the given game time. Each step also lets
-        /// some real time pass, for the loader threads and the video's clock.
+        /// some real time pass, for the loader threads and the video's clock. The trail starts anew.
         /// </summary>
         public bool Until(Func<bool> condition, double maxMs = 60000, double ms = 50)
+        {
+            Trail.Clear();
+            Trail.Add(Gstate);
+            return Wait(condition, maxMs, ms);
+        }
+
+        bool Wait(Func<bool> condition, double maxMs, double ms = 50)
         {
             for (double t = 0; t < maxMs; t += ms)
             {
@@ -69,6 +76,7 @@ namespace WindowsGame1.Tests
         public void Press(PlayerIndex player, double holdMs, params Buttons[] buttons)
         {
             Trail.Clear();
+            Trail.Add(Gstate);
             GamePad.Pressed[(int)player] = GamePad.State(buttons);
             Step(1);
             Step(holdMs);
@@ -95,7 +103,7 @@ namespace WindowsGame1.Tests
         /// <summary>Whether the game has been in the state since the last press, stepping up to maxMs for it.</summary>
         public bool Reached(GameState state, double maxMs = 2000)
         {
-            return Until(() => Trail.Contains(state), maxMs);
+            return Wait(() => Trail.Contains(state), maxMs);
         }
 
         /// <summary>Back at the title screen: after the start the first time, else through QuitToMain.</summary>
