@@ -126,17 +126,36 @@ namespace WindowsGame1.Tests
         public void MainMenu(int entry)
         {
             OpenMainMenu();
-            for (int i = 0; i < 7 && startMenuPosition != entry; i++) Tap(Buttons.LeftThumbstickDown);
-            Assert.Equal(entry, startMenuPosition);
+            Navigate(entry);
             Press(Buttons.A);
         }
 
-        /// <summary>Moves a player's select cursor from the first cell to the cell (two columns) and takes it with A.</summary>
+        /// <summary>Moves a menu's cursor (startMenuPosition) down or up to the entry.</summary>
+        public void Navigate(int entry)
+        {
+            for (int i = 0; i < 20 && startMenuPosition != entry; i++)
+                Tap(startMenuPosition < entry ? Buttons.LeftThumbstickDown : Buttons.LeftThumbstickUp);
+            Assert.True(entry == startMenuPosition, "menu at " + startMenuPosition + " in " + Gstate + " " + gamers[0].character);
+        }
+
+        /// <summary>
+        /// Presses the button until the condition holds. The select screen reads the pad once every
+        /// 200 ms, so each press is shorter than that and repeats until the screen has taken it.
+        /// </summary>
+        public void PressUntil(PlayerIndex player, Buttons button, Func<bool> done)
+        {
+            for (int i = 0; i < 40 && !done(); i++) Press(player, 190, button);
+            Assert.True(done(), "not taken: " + button);
+        }
+
+        /// <summary>Moves a player's select cursor to the cell (two columns) and takes it with A.</summary>
         public void Pick(PlayerIndex player, int cell)
         {
-            for (int row = 0; row < cell / 2; row++) Press(player, Buttons.LeftThumbstickDown);
-            if (cell % 2 == 1) Press(player, Buttons.LeftThumbstickRight);
-            Press(player, Buttons.A);
+            int slot = Array.FindIndex(gamers, g => g.player_num == player);
+            PressUntil(player, Buttons.LeftThumbstickDown, () => s_screen.selector[slot].hblock / 2 >= cell / 2);
+            PressUntil(player, Buttons.LeftThumbstickUp, () => s_screen.selector[slot].hblock / 2 <= cell / 2);
+            if (cell % 2 == 1) PressUntil(player, Buttons.LeftThumbstickRight, () => s_screen.selector[slot].hblock == cell);
+            PressUntil(player, Buttons.A, () => s_screen.selector[slot].selected);
         }
 
         /// <summary>A main menu entry through the game-mode choice (Beginner or Classic) to character select.</summary>
@@ -161,8 +180,10 @@ namespace WindowsGame1.Tests
             for (int i = 0; i < cells.Length; i++)
                 if (!s_screen.selector[i].active) Press(Pad(i), Buttons.Start);
             for (int i = 0; i < cells.Length; i++) Pick(Pad(i), cells[i]);
-            for (int i = 0; i < cells.Length; i++) Press(Pad(i), Buttons.A);
-            for (int i = 0; i < stage; i++) Press(Buttons.LeftThumbstickRight);
+            for (int i = 0; i < cells.Length; i++) PressUntil(Pad(i), Buttons.A, () => s_screen.selector[i].colorSelected);
+            System.Reflection.FieldInfo shown = typeof(selectscreen).GetField("sel_bg", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            if (Gtype != GameType.Single && Gtype != GameType.TeamVS)
+                PressUntil(Pad(0), Buttons.LeftThumbstickRight, () => (int)shown.GetValue(s_screen) == stage);
             Press(Buttons.A);
             if (Until(() => Gstate == GameState.Prelude, 3000)) Press(Buttons.A);
             Assert.True(Until(() => Gstate == GameState.PlayGame, 120000), "fight: " + Gstate);
@@ -178,8 +199,7 @@ namespace WindowsGame1.Tests
             Press(Buttons.Start);
             Assert.True(Until(() => Gstate == GameState.PauseMenu, 2000), "pause: " + Gstate);
             Step();
-            for (int i = 0; i < 6 && startMenuPosition != entry; i++) Tap(Buttons.LeftThumbstickDown);
-            Assert.Equal(entry, startMenuPosition);
+            Navigate(entry);
             Press(Buttons.A);
         }
     }

@@ -69,7 +69,8 @@ namespace WindowsGame1.Tests
                 try
                 {
                     game.SelectScreen(1);
-                    game.Pick(GameDriver.Pad(0), 2);
+                    game.PressUntil(GameDriver.Pad(0), Buttons.LeftThumbstickDown, () => game.s_screen.selector[0].hblock == 2);
+                    game.Press(Buttons.A);
                     Assert.False(game.s_screen.selector[0].selected);
                     Assert.Equal("Locked", game.s_screen.selectgrid[2].name);
                     Assert.Equal("bigguy", game.s_screen.selectgrid[1].name);
