@@ -48,5 +48,25 @@ namespace WindowsGame1.Tests
                 finally { Game1.BossUnlocked = boss; }
             });
         }
+
+        // Job 10 for the whole cast (issue 5): each fighter's story, the arcade prelude, loads
+        // through the program's own loading state.
+        [Fact]
+        public void EveryFightersStoryLoads()
+        {
+            fixture.Run(game =>
+            {
+                foreach (string name in Game1.arcade_Roster)
+                {
+                    game.Title();
+                    Game1.single_player_Name = name;
+                    Game1.Gstate = GameState.LoadPrelude;
+                    game.Step();
+                    Assert.Equal(GameState.Prelude, Game1.Gstate);
+                    Assert.StartsWith(name + " enters", game.endingText);
+                }
+                game.Title();
+            });
+        }
     }
 }
