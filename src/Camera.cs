@@ -19,7 +19,6 @@ namespace WindowsGame1
         public Vector3 cameraCenter;
         public bool look_at_object = false;
 
-        private Viewport viewport;
         private Rectangle totalArea, screen;
         private float farthest_zoom;
         private float zoomStep;
@@ -28,7 +27,6 @@ namespace WindowsGame1
 
         public Camera(Viewport viewport, Rectangle totalArea, Rectangle screen)
         {
-            this.viewport = viewport;
             this.totalArea = totalArea;
             this.screen = screen;
             // The rest view is centred on the stage's background and shows all of it.

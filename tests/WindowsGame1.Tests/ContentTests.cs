@@ -38,8 +38,7 @@ namespace WindowsGame1.Tests
                         game.Expect(GameState.PauseMenu);
                         Assert.Equal(Game1.gamers[0].move_list.Count + 1, game.endingText.Trim().Split('\n').Length);
                         game.Press(Buttons.B);
-                        Game1.gamers[1].health = 0;
-                        Game1.gamers[1].CheckHealth();
+                        GameDriver.KnockOut(Game1.gamers[1]);
                         game.Expect(GameState.Victory, 20000);
                         game.Press(Buttons.A);
                         game.Expect(GameState.SelectScreen);

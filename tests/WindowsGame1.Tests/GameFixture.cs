@@ -193,6 +193,13 @@ namespace WindowsGame1.Tests
 
         public void Versus(int stage, params int[] cells) { Fight(1, stage, cells); }
 
+        /// <summary>What a blow that takes the last health does: the health check knocks the fighter out.</summary>
+        public static void KnockOut(player fighter)
+        {
+            fighter.health = 0;
+            fighter.CheckHealth();
+        }
+
         /// <summary>Pauses with Start and picks the pause menu's entry.</summary>
         public void Pause(int entry)
         {

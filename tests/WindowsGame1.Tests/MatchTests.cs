@@ -87,7 +87,7 @@ namespace WindowsGame1.Tests
             {
                 game.Arcade(0);
                 Assert.Equal(Game1.arcade_Roster[0], Game1.gamers[1].character);
-                KnockOut(Game1.gamers[1]);
+                GameDriver.KnockOut(Game1.gamers[1]);
                 game.Expect(GameState.Victory, 20000);
                 Assert.Equal(1, Game1.roster_Position);
                 game.Press(Buttons.A);
@@ -106,7 +106,7 @@ namespace WindowsGame1.Tests
                 try
                 {
                     game.Arcade(0);
-                    KnockOut(Game1.gamers[1]);
+                    GameDriver.KnockOut(Game1.gamers[1]);
                     game.Expect(GameState.Victory, 20000);
                     game.Press(Buttons.A);
                     game.Expect(GameState.StartScreen);
@@ -122,7 +122,7 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.Arcade(1);
-                KnockOut(Game1.gamers[0]);
+                GameDriver.KnockOut(Game1.gamers[0]);
                 game.Expect(GameState.Victory, 20000);
                 Assert.True(Game1.single_player_Defeated);
                 game.Press(Buttons.A);
@@ -139,7 +139,7 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.Arcade(1);
-                KnockOut(Game1.gamers[0]);
+                GameDriver.KnockOut(Game1.gamers[0]);
                 game.Expect(GameState.Victory, 20000);
                 game.Press(Buttons.A);
                 game.Expect(GameState.Continue, 2000);
@@ -194,13 +194,6 @@ namespace WindowsGame1.Tests
             for (int t = 0; t < ms; t += 20) game.Step(20);
         }
 
-        /// <summary>What a blow that takes the last health does: the health check knocks the fighter out.</summary>
-        static void KnockOut(player fighter)
-        {
-            fighter.health = 0;
-            fighter.CheckHealth();
-        }
-
         // Jobs 17 and 30: Quit on the pause menu asks again; Yes goes back to the title.
         [Fact]
         public void PauseQuitYesReturnsToTitle()
@@ -225,7 +218,7 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.Fight(3, 0, 0);
-                KnockOut(Game1.gamers[1]);
+                GameDriver.KnockOut(Game1.gamers[1]);
                 Assert.False(game.Until(() => Game1.Gstate == GameState.Victory, 5000));
                 Assert.True(Game1.gamers[1].health > 0);
                 game.Pause(3);

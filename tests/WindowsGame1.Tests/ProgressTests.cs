@@ -35,8 +35,7 @@ namespace WindowsGame1.Tests
                     for (int win = 0; win < 11; win++)
                     {
                         Assert.Equal(Game1.arcade_Roster[win], Game1.gamers[1].character);
-                        Game1.gamers[1].health = 0;
-                        Game1.gamers[1].CheckHealth();
+                        GameDriver.KnockOut(Game1.gamers[1]);
                         game.Expect(GameState.Victory, 20000);
                         game.Press(Buttons.A);
                         if (win < 10) Assert.True(game.Until(() => Game1.Gstate == GameState.PlayGame, 120000));
