@@ -16,7 +16,7 @@ namespace WindowsGame1.Tests
                 Process.Start("xdotool", action + " " + key).WaitForExit();
                 Thread.Sleep(100);
             }
-            Thread.Sleep(1500);
+            Thread.Sleep(800);
         }
 
         // Jobs 29 and 27 and the keyboard stand-in: the program, started as a player starts it, is
@@ -31,11 +31,21 @@ namespace WindowsGame1.Tests
             {
                 try
                 {
-                    Thread.Sleep(30000);
-                    Key("j");
-                    Key("w");
-                    Key("j");
-                    Key("k");
+                    // Boot (15 s), logo card and video take about 28 s. The menu reads a held
+                    // direction once every 150 ms, so a press can be taken twice or not at all:
+                    // each try first goes back to the title with B.
+                    Thread.Sleep(35000);
+                    for (int attempt = 0; attempt < 6 && !game.HasExited; attempt++)
+                    {
+                        Key("k");
+                        Key("k");
+                        Key("k");
+                        Key("j");
+                        Key("w");
+                        Key("j");
+                        Key("k");
+                        game.WaitForExit(3000);
+                    }
                     Assert.True(game.WaitForExit(20000), "the game did not exit");
                     Assert.Equal(0, game.ExitCode);
                 }
