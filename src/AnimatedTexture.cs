@@ -29,8 +29,7 @@ namespace WindowsGame1
         // ended marks the edge on which Once, OnceHold and Combo set done, so they set it only once.
         private bool ended = true;
         private int shown_combo_pos;
-        private List<Rectangle> shadowPlaces = new List<Rectangle>();
-        private List<int> shadowFrames = new List<int>();
+        private List<(Rectangle place, int frame)> trail = new List<(Rectangle, int)>();
 
         public AnimatedTexture()
         {
@@ -83,8 +82,7 @@ namespace WindowsGame1
 
         public void ClearShadows()
         {
-            shadowPlaces.Clear();
-            shadowFrames.Clear();
+            trail.Clear();
         }
 
         private gtimer FrameTimer()
@@ -166,15 +164,11 @@ namespace WindowsGame1
         {
             if (shadows)
             {
-                for (int i = 0; i < shadowPlaces.Count; i++)
-                    DrawCell(shadowPlaces[i], shadowFrames[i], effects, tint, (i + 1f) / (MAX_SHADOWS + 1));
-                shadowPlaces.Add(dest);
-                shadowFrames.Add(CurrentFrame);
-                if (shadowPlaces.Count > MAX_SHADOWS)
-                {
-                    shadowPlaces.RemoveAt(0);
-                    shadowFrames.RemoveAt(0);
-                }
+                for (int i = 0; i < trail.Count; i++)
+                    DrawCell(trail[i].place, trail[i].frame, effects, tint, (i + 1f) / (MAX_SHADOWS + 1));
+                trail.Add((dest, CurrentFrame));
+                if (trail.Count > MAX_SHADOWS)
+                    trail.RemoveAt(0);
             }
             DrawCell(dest, CurrentFrame, effects, tint, 1f);
         }

@@ -115,18 +115,24 @@ namespace WindowsGame1.Tests
             });
         }
 
+        /// <summary>An arcade match lost to the computer, then A on its victory screen.</summary>
+        static void LoseToContinue(GameDriver game)
+        {
+            game.Arcade(1);
+            GameDriver.KnockOut(Game1.gamers[0]);
+            game.Expect(GameState.Victory, 20000);
+            Assert.True(Game1.single_player_Defeated);
+            game.Press(Buttons.A);
+            game.Expect(GameState.Continue, 2000);
+        }
+
         // Jobs 10 and 19: a lost arcade match opens Continue; its 10 s countdown runs out to the title.
         [Fact]
         public void LostArcadeOffersContinueThenTimesOut()
         {
             fixture.Run(game =>
             {
-                game.Arcade(1);
-                GameDriver.KnockOut(Game1.gamers[0]);
-                game.Expect(GameState.Victory, 20000);
-                Assert.True(Game1.single_player_Defeated);
-                game.Press(Buttons.A);
-                game.Expect(GameState.Continue, 2000);
+                LoseToContinue(game);
                 Assert.True(game.Until(() => Game1.Gstate != GameState.Continue, 12000, 500));
                 Assert.True(game.Until(() => Game1.Gstate == GameState.StartScreen, 5000), Game1.Gstate.ToString());
             });
@@ -138,11 +144,7 @@ namespace WindowsGame1.Tests
         {
             fixture.Run(game =>
             {
-                game.Arcade(1);
-                GameDriver.KnockOut(Game1.gamers[0]);
-                game.Expect(GameState.Victory, 20000);
-                game.Press(Buttons.A);
-                game.Expect(GameState.Continue, 2000);
+                LoseToContinue(game);
                 game.Press(Buttons.A);
                 game.Expect(GameState.SelectScreen, 2000);
             });
