@@ -226,8 +226,8 @@ namespace WindowsGame1
             Indexes[1] = 1;
             Indexes[2] = 2;
             Indexes[3] = 3;
-            Indexes[4] = 1;
-            Indexes[5] = 3;
+            Indexes[4] = 2;
+            Indexes[5] = 1;
         }
     }
 }

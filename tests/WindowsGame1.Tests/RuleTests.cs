@@ -205,4 +205,39 @@ namespace WindowsGame1.Tests
             });
         }
     }
+
+    public class QuadRuleTests
+    {
+        // The signed area of a triangle seen from the quad's normal (+Z).
+        static float Area(Vector3 a, Vector3 b, Vector3 c)
+        {
+            return ((b.X - a.X) * (c.Y - a.Y) - (c.X - a.X) * (b.Y - a.Y)) / 2;
+        }
+
+        static bool Inside(Vector3 p, Vector3 a, Vector3 b, Vector3 c)
+        {
+            float parts = Math.Abs(Area(p, a, b)) + Math.Abs(Area(p, b, c)) + Math.Abs(Area(p, c, a));
+            return Math.Abs(parts - Math.Abs(Area(a, b, c))) < 1e-4f;
+        }
+
+        [Fact]
+        public void IndexesCoverTheWholeQuadAsAListAndAsAStrip()
+        {
+            Quad q = new Quad(Vector3.Zero, Vector3.Backward, Vector3.Up, 4, 2);
+            Vector3[] v = Array.ConvertAll(q.Vertices, x => x.Position);
+            int[] i = q.Indexes;
+            // The list's two triangles, then the strip's two (its second is wound the other way round).
+            int[][] list = { new[] { i[0], i[1], i[2] }, new[] { i[3], i[4], i[5] } };
+            int[][] strip = { new[] { i[0], i[1], i[2] }, new[] { i[2], i[1], i[3] } };
+            float winding = Math.Sign(Area(v[i[0]], v[i[1]], v[i[2]]));
+            foreach (int[][] draw in new[] { list, strip })
+            {
+                foreach (int[] t in draw)
+                    Assert.Equal(winding, Math.Sign(Area(v[t[0]], v[t[1]], v[t[2]])));
+                for (float x = -1.9f; x < 2; x += .25f)
+                    for (float y = -.9f; y < 1; y += .25f)
+                        Assert.Contains(draw, t => Inside(new Vector3(x, y, 0), v[t[0]], v[t[1]], v[t[2]]));
+            }
+        }
+    }
 }
