@@ -13,7 +13,7 @@ using Guide = Game::Microsoft.Xna.Framework.GamerServices.Guide;
 
 namespace WindowsGame1.Tests
 {
-    /// <summary>Game1 as Program starts it, with Update also pumped on a clock the test moves on.</summary>
+    /// <summary>Game1 as Program starts it, its Update run on a clock the test moves on, and on no other.</summary>
     public class GameDriver : Game1
     {
         // What MonoGame's own run loop does after each tick: the work other threads queued for this one.
@@ -29,18 +29,17 @@ namespace WindowsGame1.Tests
         /// <summary>The states since the last press.</summary>
         public readonly List<GameState> Trail = new List<GameState>();
 
-        protected override void Update(GameTime gameTime)
-        {
-            if (!Seen.Contains(Gstate)) Seen.Add(Gstate);
-            if (!Trail.Contains(Gstate)) Trail.Add(Gstate);
-            if (Gstate == GameState.Booting) BootText = endingText;
-            base.Update(gameTime);
-        }
+        /// <summary>RunOneFrame's own ticks, on the real time that passed, leave the game alone.</summary>
+        protected override void Update(GameTime gameTime) { }
 
+        /// <summary>One Update of the game, ms on the test's clock, then a frame drawn.</summary>
         public void Step(double ms = 50)
         {
             time = new GameTime(time.TotalGameTime + TimeSpan.FromMilliseconds(ms), TimeSpan.FromMilliseconds(ms));
-            Update(time);
+            if (!Seen.Contains(Gstate)) Seen.Add(Gstate);
+            if (!Trail.Contains(Gstate)) Trail.Add(Gstate);
+            if (Gstate == GameState.Booting) BootText = endingText;
+            base.Update(time);
             RunOneFrame();
             runQueued.Invoke(null, null);
         }
@@ -68,25 +67,22 @@ namespace WindowsGame1.Tests
         }
 
         /// <summary>
-        /// Presses the buttons as a person does: the pad is read, then held past the 200 ms windows
-        /// in which the select screen reads input once, then let go and read again.
+        /// Presses the buttons as a person does: the pad is read in an Update of 1 ms, held for one
+        /// of 250 ms, then let go and read again. A menu acts on the pad as read in the Update
+        /// before, and reads a held direction once each time its 150 ms (select screen: 200 ms)
+        /// window runs out, which happens once in the 250 ms Update: so a press moves a cursor once.
         /// </summary>
-        public void Press(PlayerIndex player, params Buttons[] buttons) { Press(player, 250, buttons); }
-
-        public void Press(PlayerIndex player, double holdMs, params Buttons[] buttons)
+        public void Press(PlayerIndex player, params Buttons[] buttons)
         {
             Trail.Clear();
             Trail.Add(Gstate);
             GamePad.Pressed[(int)player] = GamePad.State(buttons);
             Step(1);
-            Step(holdMs);
+            Step(250);
             GamePad.Pressed[(int)player] = GamePad.State();
             Step(1);
             Step(1);
         }
-
-        /// <summary>A short press, for the menus that repeat a held direction every 150 ms.</summary>
-        public void Tap(params Buttons[] buttons) { Press(gamers[0].player_num, 100, buttons); }
 
         /// <summary>Presses on the pad of the player in slot 0, who drives the menus.</summary>
         public void Press(params Buttons[] buttons) { Press(gamers[0].player_num, buttons); }
@@ -134,17 +130,14 @@ namespace WindowsGame1.Tests
         public void Navigate(int entry)
         {
             for (int i = 0; i < 20 && startMenuPosition != entry; i++)
-                Tap(startMenuPosition < entry ? Buttons.LeftThumbstickDown : Buttons.LeftThumbstickUp);
+                Press(startMenuPosition < entry ? Buttons.LeftThumbstickDown : Buttons.LeftThumbstickUp);
             Assert.True(entry == startMenuPosition, "menu at " + startMenuPosition + " in " + Gstate + " " + gamers[0].character);
         }
 
-        /// <summary>
-        /// Presses the button until the condition holds. The select screen reads the pad once every
-        /// 200 ms, so each press is shorter than that and repeats until the screen has taken it.
-        /// </summary>
+        /// <summary>Presses the button, one step a press, until the condition holds.</summary>
         public void PressUntil(PlayerIndex player, Buttons button, Func<bool> done)
         {
-            for (int i = 0; i < 40 && !done(); i++) Press(player, 190, button);
+            for (int i = 0; i < 40 && !done(); i++) Press(player, button);
             Assert.True(done(), "not taken: " + button);
         }
 

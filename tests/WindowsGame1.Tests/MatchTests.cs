@@ -24,13 +24,13 @@ namespace WindowsGame1.Tests
             {
                 game.MainMenu(0);
                 game.Expect(GameState.ModeMenu);
-                game.Tap(Buttons.LeftThumbstickDown);
+                game.Press(Buttons.LeftThumbstickDown);
                 game.Press(Buttons.A);
                 game.Expect(GameState.SelectScreen);
                 Assert.False(Game1.BeginnerMODE);
                 game.MainMenu(0);
                 game.Expect(GameState.ModeMenu);
-                game.Tap(Buttons.LeftThumbstickUp);
+                game.Press(Buttons.LeftThumbstickUp);
                 game.Press(Buttons.A);
                 game.Expect(GameState.SelectScreen);
                 Assert.True(Game1.BeginnerMODE);
@@ -226,7 +226,7 @@ namespace WindowsGame1.Tests
                 game.Pause(3);
                 Assert.True(Game1.practice_AI_ON);
                 Assert.True(Game1.gamers[1].AI);
-                game.Tap(Buttons.LeftThumbstickDown);
+                game.Press(Buttons.LeftThumbstickDown);
                 game.Press(Buttons.A);
                 game.Expect(GameState.SelectScreen, 2000);
             });

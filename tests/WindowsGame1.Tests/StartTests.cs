@@ -63,9 +63,9 @@ namespace WindowsGame1.Tests
             fixture.Run(game =>
             {
                 game.OpenMainMenu();
-                game.Tap(Buttons.LeftThumbstickUp);
+                game.Press(Buttons.LeftThumbstickUp);
                 Assert.Equal(6, game.startMenuPosition);
-                game.Tap(Buttons.LeftThumbstickDown);
+                game.Press(Buttons.LeftThumbstickDown);
                 Assert.Equal(0, game.startMenuPosition);
                 game.Press(Buttons.B);
                 game.Expect(GameState.StartScreen, 2000);
