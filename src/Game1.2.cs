@@ -324,7 +324,7 @@ namespace WindowsGame1
         private static void DoCreate(StorageDevice device)
         {
             // Access the device to create the game save directory.
-            StorageContainer container = device.OpenContainer("Battle-SX");
+            using StorageContainer container = device.OpenContainer("Battle-SX");
 
             // Set the file name
             string filename = Path.Combine(container.Path, "highscores.sav");
@@ -345,7 +345,7 @@ namespace WindowsGame1
                 }
 
                 // Open a file in the game directory
-                FileStream stream = File.Open(filename, FileMode.OpenOrCreate);
+                using FileStream stream = File.Open(filename, FileMode.OpenOrCreate);
 
                 // Convert the object to XML data and put it in the stream
                 XmlSerializer serializer = new XmlSerializer(typeof(List<SaveGameData2>));
@@ -362,7 +362,7 @@ namespace WindowsGame1
         private static void DoCreate(StorageDevice device, string FileName)
         {
             // Access the device to create the game save directory.
-            StorageContainer container = device.OpenContainer("Battle-SX");
+            using StorageContainer container = device.OpenContainer("Battle-SX");
 
             // Set the file name
             string filename = Path.Combine(container.Path, FileName);
@@ -384,7 +384,7 @@ namespace WindowsGame1
                 temp.superMode = sModeUnlocked;
                 temp.sModeON = superModeON;
                 // Open a file in the game directory
-                FileStream stream = File.Open(filename, FileMode.OpenOrCreate);
+                using FileStream stream = File.Open(filename, FileMode.OpenOrCreate);
 
                 // Convert the object to XML data and put it in the stream
                 XmlSerializer serializer = new XmlSerializer(typeof(BeatGameList));
@@ -409,20 +409,19 @@ namespace WindowsGame1
             try
             {
                 // Access the device to create the game save directory.
-                StorageContainer container = device.OpenContainer("Battle-SX");
+                using StorageContainer container = device.OpenContainer("Battle-SX");
 
                 // Set the file name
                 string filename = Path.Combine(container.Path, "highscores.sav");
 
-                // A missing file leaves gameDatum unchanged. This early return also skips
-                // disposing the container.
+                // A missing file leaves gameDatum unchanged.
                 if (!File.Exists(filename))
                 {
                     return;
                 }// if
 
                 // Open the file
-                FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
+                using FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
 
                 // Read the dat
                 XmlSerializer serializer = new XmlSerializer(typeof(List<SaveGameData2>));
@@ -464,7 +463,7 @@ namespace WindowsGame1
             try
             {
                 // Access the device to create the game save directory.
-                StorageContainer container = device.OpenContainer("Battle-SX");
+                using StorageContainer container = device.OpenContainer("Battle-SX");
 
                 // Set the file name
                 string filename = Path.Combine(container.Path, FileName);
@@ -477,7 +476,7 @@ namespace WindowsGame1
                 }// if
 
                 // Open the file
-                FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
+                using FileStream stream = File.Open(filename, FileMode.OpenOrCreate, FileAccess.Read);
 
                 // Read the dat
                 XmlSerializer serializer = new XmlSerializer(typeof(BeatGameList));
@@ -501,7 +500,7 @@ namespace WindowsGame1
             catch (Exception)
             {
                 // On any failure the current settings are kept and every cleared flag from index 0
-                // through RUBIN is reset. The container is not disposed on this path.
+                // through RUBIN is reset.
                 BeatGameList temp = new BeatGameList();
                 temp.cleared = new bool[(int)characters.ABX + 1];
                 for (int a = 0; a <= (int)characters.RUBIN; a++)
@@ -526,14 +525,14 @@ namespace WindowsGame1
         private static void DoSaveGame(StorageDevice device)
         {
             // Access the device to create the game save directory.
-            StorageContainer container = device.OpenContainer("Battle-SX");
+            using StorageContainer container = device.OpenContainer("Battle-SX");
 
             // Set the file name
             string filename = Path.Combine(container.Path, "highscores.sav");
             string tempfilename = Path.Combine(container.Path, "temp");
 
             // Open a file in the game directory
-            FileStream stream = File.Open(tempfilename, FileMode.OpenOrCreate);
+            using FileStream stream = File.Open(tempfilename, FileMode.OpenOrCreate);
 
             // Convert the objext to XML data and put it in the file
             XmlSerializer serializer = new XmlSerializer(typeof(List<SaveGameData2>));
@@ -553,7 +552,7 @@ namespace WindowsGame1
         private static void DoSaveGame(StorageDevice device, string FileName)
         {
             // Access the device to create the game save directory.
-            StorageContainer container = device.OpenContainer("Battle-SX");
+            using StorageContainer container = device.OpenContainer("Battle-SX");
 
             // Set the file name
             string filename = Path.Combine(container.Path, FileName);
@@ -570,7 +569,7 @@ namespace WindowsGame1
             gameBeatList.superMode = sModeUnlocked;
             gameBeatList.sModeON = superModeON;
             // Open a file in the game directory
-            FileStream stream = File.Open(tempfilename, FileMode.OpenOrCreate);
+            using FileStream stream = File.Open(tempfilename, FileMode.OpenOrCreate);
 
             // Convert the objext to XML data and put it in the file
             XmlSerializer serializer = new XmlSerializer(typeof(BeatGameList));

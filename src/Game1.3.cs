@@ -155,12 +155,10 @@ namespace WindowsGame1
                     if (gamers[i].active)
                     {
                         //is this controller or keywboard starting
-                        if (gamers[i].controller_state[18])
-                            startPressed = true;
+                        startPressed = gamers[i].controller_state[18];
 
                         //have they released the start button after the first "hit"
-                        if (gamers[i].StartReleased)
-                            startRelease = true;
+                        startRelease = gamers[i].StartReleased;
 
                         // controller_state[24] on its own also counts as a Start press, with no
                         // release needed.
@@ -1299,9 +1297,11 @@ namespace WindowsGame1
                             }
                             catch (Exception)
                             {
-                                // Any storage failure drops the request and leaves DoneCrap set,
+                                // Any storage failure drops the request and sets DoneCrap again,
                                 // so the selector is tried again next frame.
                                 GameSaveRequested = false;
+                                DoneCrap = true;
+                                STORAGE_SELECTED = false;
                                 break;
                             }
                     }

@@ -223,7 +223,7 @@ namespace WindowsGame1
                 batch.Draw(button, new Rectangle((int)(pos.X - gamefont.MeasureString(text + "  " + text2).X / 2 + gamefont.MeasureString(text + "   ").X - ((int)(size.X / 2.1f))), (int)(pos.Y + size.Y / 4 - gameFontSize * textSize), (int)(size.X), (int)(size.Y)), Color.White);
 
             batch.DrawString(gamefont, " " + text + "  " + text2, new Vector2(pos.X, pos.Y),
-                btn_color, 0, new Vector2(gamefont.MeasureString(" " + text + "     " + text2).X / 2, 0), gameFontSize * textSize, SpriteEffects.None, 0.5f);
+                btn_color, 0, new Vector2(gamefont.MeasureString(" " + text + "  " + text2).X / 2, 0), gameFontSize * textSize, SpriteEffects.None, 0.5f);
         }
 
         public static void DrawButton(SpriteBatch batch, string text, string text2, Vector2 size, Vector2 pos, Texture2D button, Color btn_color, bool bg, float rot)

@@ -68,8 +68,8 @@ namespace WindowsGame1
             this.size = size;
         }
         /// <summary>
-        /// Restarts the shared looping sound. Any instance already playing is stopped at once
-        /// before a new one is created, so only one weather loop is heard.
+        /// Restarts the shared looping sound. Any instance already playing is stopped at once and
+        /// released before a new one is created, so only one weather loop is heard.
         /// </summary>
         public void Start()
         {
@@ -79,6 +79,7 @@ namespace WindowsGame1
                 if (mySInstance != null)
                 {
                     mySInstance.Stop(true);
+                    mySInstance.Dispose();
                 }
 
                 // Throws if no sound has been loaded, because mySound is null until a LoadWeather

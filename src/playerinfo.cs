@@ -141,7 +141,7 @@ namespace WindowsGame1
                         info[i].position.Y = (r.Height + scaleY);
                         break;
                     case 3://P4
-                        info[i].position.X = r.Width - scaleX - side_margin;
+                        info[i].position.X = r.Width - scaleX + side_margin;
                         info[i].position.Y = (r.Height + scaleY);
                         break;
                 }//end of switch

@@ -129,10 +129,13 @@ namespace WindowsGame1
 
         /// <summary>
         /// With fast_load, textures that are already loaded are not reloaded, but names and cues
-        /// are still set. The locked and Random slots are only filled on a full load.
+        /// are still set. The locked and Random slots are only filled on a full load, and a fast
+        /// load with nothing loaded yet is a full load.
         /// </summary>
         public void Load(ref ContentManager Content, bool fast_load, ref BeatGameList charList) //upload the graphical assets for the select screen
         {
+            if (selectgrid == null)
+                fast_load = false;
             t1 = new gtimer(200);
             stimer = new gtimer(30000); //30 second timer
             blinking = new gtimer(400);//blinking select arrows
@@ -148,7 +151,8 @@ namespace WindowsGame1
             selected = Content.Load<Texture2D>("Content\\graphics\\display\\selected");
             SelectLabels = Content.Load<Texture2D>("Content\\graphics\\menus\\select");
             gamefont = Game1.gamefont;
-            backgrounds = new Texture2D[MAX_BGS];
+            if (fast_load == false)
+                backgrounds = new Texture2D[MAX_BGS];
             // In trial mode only slots 0 and 1 are real; the rest show the locked preview, and the
             // "locked" texture name is what Update checks to refuse a pick.
             if (Guide.IsTrialMode == true) //only the first two locations are available in the trial
@@ -172,7 +176,8 @@ namespace WindowsGame1
             }
             colorSelection = new Color[] { Color.White, Color.Red, Color.Yellow, Color.LightBlue, Color.Gray, Color.Purple, Color.Lime, Color.Orange };
 
-            selectgrid = new selectBlocks[MAX_SELECTABLE];
+            if (fast_load == false)
+                selectgrid = new selectBlocks[MAX_SELECTABLE];
             if (Guide.IsTrialMode == true) //only the first two characters are available in the trial
             {
                 selectgrid[0].name = "stickman";

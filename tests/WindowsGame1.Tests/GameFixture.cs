@@ -170,6 +170,12 @@ namespace WindowsGame1.Tests
         public void Fight(int entry, int stage, params int[] cells)
         {
             SelectScreen(entry);
+            Choose(stage, cells);
+        }
+
+        /// <summary>On the select screen: the players join, pick, and go on to the fight.</summary>
+        public void Choose(int stage, params int[] cells)
+        {
             for (int i = 0; i < cells.Length; i++)
                 if (!s_screen.selector[i].active) Press(Pad(i), Buttons.Start);
             for (int i = 0; i < cells.Length; i++) Pick(Pad(i), cells[i]);

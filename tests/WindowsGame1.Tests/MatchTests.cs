@@ -1,6 +1,7 @@
 extern alias Game;
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 using Game::WindowsGame1;
@@ -56,6 +57,22 @@ namespace WindowsGame1.Tests
                 Assert.Equal(PlayerIndex.Two, game.winner);
                 game.Press(GameDriver.Pad(1), Buttons.A);
                 game.Expect(GameState.SelectScreen, 2000);
+            });
+        }
+
+        // Jobs 8, 9 and 11: after a fast reload of the select screen its faces, names and stage
+        // previews still stand, and the players pick and fight as before.
+        [Fact]
+        public void FastReloadedSelectScreenStillLeadsToTheFight()
+        {
+            fixture.Run(game =>
+            {
+                game.SelectScreen(1);
+                ContentManager content = Game1.content;
+                game.s_screen.Load(ref content, true, ref Game1.gameBeatList);
+                game.Choose(2, 3, 7);
+                Assert.Equal("fosforo", Game1.gamers[1].character);
+                Assert.Equal((int)bg.stars, Game1.current_bg);
             });
         }
 
