@@ -321,6 +321,7 @@ namespace WindowsGame1
         public player(string name, PlayerIndex pad_number, int X, int Y, int orientation)
         {
             player_num = pad_number;
+            o_PlayerNum = (int)pad_number;
             character = name;
             type = "player";
 
@@ -345,6 +346,7 @@ namespace WindowsGame1
         public player(string name, PlayerIndex pad_number, int X, int Y, int orientation, Color pcolor)
         {
             player_num = pad_number;
+            o_PlayerNum = (int)pad_number;
             character = name;
             type = "player";
 
@@ -1727,9 +1729,7 @@ namespace WindowsGame1
 
         public void AI_Processor(ref GameTime gt)
         {
-            // The seed comes from the elapsed frame time, so frames of the same length produce the
-            // same decision sequence.
-            Random rnum = new Random(-gt.ElapsedGameTime.Milliseconds);
+            Random rnum = new Random();
             int decider = rnum.Next(1, 9);
             // A bot only decides once enough real time has built up in ai_Speed_Counter. For
             // example, difficulty 4 at roster position 2 gives 450 - (300 - 54) = 204 ms. At high
@@ -2098,9 +2098,8 @@ namespace WindowsGame1
                         {
                             if (p.facing_left == facing_right)
                             {
-                                // Next(0, 2) only returns 0 or 1, so the drop branch after it is
-                                // never reached.
-                                int result = rnum.Next(0, 2);
+                                // Next(0, 3) picks one of the three reactions.
+                                int result = rnum.Next(0, 3);
 
                                 if (result == 0)
                                     hold_done = false;
@@ -2675,10 +2674,9 @@ namespace WindowsGame1
 
                                         if (controller_state[16])
                                         {
-                                            // The powered shot needs twice the consumption but
-                                            // takes three times as much, so power can end up
-                                            // negative.
-                                            if (power >= bullets[0].p_energy_consumption*2)
+                                            // The powered shot needs and takes three times the
+                                            // consumption.
+                                            if (power >= bullets[0].p_energy_consumption*3)
                                             {
                                                 bullets[firePos].Fire(new Rectangle((int)spriteX, (int)spriteY, 
                                                                       (int)scaleX, (int)scaleY), bullets[0].MaxSpeed*2,
@@ -3455,12 +3453,12 @@ namespace WindowsGame1
                             }
                             else if (move_list[x].move_pos < move_list[x].max - 1)
                             {
-                                // A move at position 0 is first set to 1 and then moved on again,
-                                // so it can skip its second entry while the timer runs.
+                                // A move at position 0 is set to 1, which starts the timer below;
+                                // a move already under way moves on while the timer runs.
                                 if (move_list[x].move_pos == 0)
                                     move_list[x].move_pos = 1;
 
-                                if (!input_timer.TimerDone())
+                                else if (!input_timer.TimerDone())
                                 {
                                     move_list[x].move_pos++;
                                 }
@@ -3896,12 +3894,12 @@ namespace WindowsGame1
                     case "j-maik-bot":
                         if (SUPERMODE)
                         {
-                            // The forcefield launches with the speed of bullets[0], not of
-                            // bullets2[0]. DestroyProjectile removes it when the timer ends.
+                            // The forcefield launches with its own speed. DestroyProjectile
+                            // removes it when the timer ends.
                             if (bullets2[0].projectile_state != projectile.paction.live)
                                 bullets2[0].Fire(new Rectangle((int)spriteX, (int)spriteY,
                                                  (int)scaleX * 4, (int)scaleY * 4),
-                                                 bullets[0].GetMaxSpeed(),
+                                                 bullets2[0].GetMaxSpeed(),
                                                  facing_right, false, supered);
 
                             if (superTimer.TimerDone())
@@ -4080,8 +4078,8 @@ namespace WindowsGame1
                 Game1.sFX.View = Game1.viewMatrix;
 
                 Game1.sFX.Alpha = alpha;
-                // DiffuseColor is not reset after drawing, so the tint carries on to later draws
-                // of the shared effect that do not set it.
+                // DiffuseColor is reset after drawing, so the tint does not carry on to later
+                // draws of the shared effect.
                 Game1.sFX.DiffuseColor = quadColor.ToVector3();
 
                 Game1.sFX.Begin(); //necessary!
@@ -4099,6 +4097,7 @@ namespace WindowsGame1
                 Game1.sFX.End();
 
                 Game1.sFX.Alpha = 1f;
+                Game1.sFX.DiffuseColor = Vector3.One;
             }
             catch (Exception dafuq)
             {
@@ -4873,9 +4872,7 @@ namespace WindowsGame1
                             {
                                 if (controller_state[16])
                                 {
-                                    // This side does not test whether the target is blocking
-                                    // before it breaks the guard.
-                                    if (power >= 200 &&(player_state == action.skick || player_state == action.spunch))
+                                    if (power >= 200 && !ob2.hold_done && (player_state == action.skick || player_state == action.spunch))
                                     {
                                         power -= 200;
                                         score_now += 1000;
@@ -4883,7 +4880,7 @@ namespace WindowsGame1
                                         ob2.hold_done = true;
                                         Game1.scomboHitFX.Play(Game1.soundFXVolume, Game1.soundFXPitch, Game1.soundFXPan);
                                     }
-                                    else if (power >= 100 && (player_state == action.punch || player_state == action.kick))
+                                    else if (power >= 100 && !ob2.hold_done && (player_state == action.punch || player_state == action.kick))
                                     {
                                         power -= 100;
                                         score_now += 500;

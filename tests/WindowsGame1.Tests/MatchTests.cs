@@ -207,6 +207,55 @@ namespace WindowsGame1.Tests
             });
         }
 
+        // Job 16: with the left shoulder held a punch breaks only a guard; on an open fighter it
+        // hurts and costs no power, from the right as from the left.
+        [Fact]
+        public void ShoulderPunchFromTheRightHurtsAnOpenFighter()
+        {
+            fixture.Run(game =>
+            {
+                game.Versus(0, 0, 1);
+                player one = Game1.gamers[0], two = Game1.gamers[1];
+                one.SetPos((int)two.spriteX + 200, (int)one.spriteY);
+                game.Until(() => one.touching_ground && two.touching_ground, 5000);
+                game.Press(Buttons.LeftThumbstickLeft);
+                Assert.True(one.facing_left && one.spriteX > two.spriteX);
+                one.power = 150;
+                int before = two.health;
+                for (int i = 0; i < 6 && two.health == before; i++) game.Press(Buttons.X, Buttons.LeftShoulder);
+                Assert.True(two.health < before);
+                Assert.True(one.power >= 150, "power " + one.power);
+            });
+        }
+
+        // Job 16: a bot draws its choices anew each time, even when every frame takes as long.
+        [Fact]
+        public void BotChoicesVaryOnAnEvenClock()
+        {
+            fixture.Run(game =>
+            {
+                int difficulty = Game1.GameDifficulty;
+                Game1.GameDifficulty = 4;
+                try
+                {
+                    game.Fight(3, 0, 0);
+                    player bot = Game1.gamers[1];
+                    GameTime even = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
+                    var choices = new System.Collections.Generic.HashSet<string>();
+                    for (int i = 0; i < 40; i++)
+                    {
+                        bot.ai_Speed_Counter = 1000;
+                        bot.hold_done = true;
+                        bot.drop = false;
+                        bot.AI_Processor(ref even);
+                        choices.Add(string.Join(",", bot.controller_state) + bot.hold_done + bot.drop);
+                    }
+                    Assert.True(choices.Count > 1);
+                }
+                finally { Game1.GameDifficulty = difficulty; }
+            });
+        }
+
         static void Hold(GameDriver game, int ms, params Buttons[] buttons)
         {
             Game::Microsoft.Xna.Framework.Input.GamePad.Pressed[(int)GameDriver.Pad(0)] = Game::Microsoft.Xna.Framework.Input.GamePad.State(buttons);
