@@ -122,6 +122,7 @@ namespace WindowsGame1
             projectile_damage = old_damage;
             // Stop(true) cuts the sound at once instead of letting it finish.
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         /// <summary>
@@ -131,6 +132,7 @@ namespace WindowsGame1
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -358,11 +360,13 @@ namespace WindowsGame1
             scaleY = scaleX = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -431,7 +435,7 @@ namespace WindowsGame1
 
             if (projectile1.done && projectile_state == paction.exploding)
                 DestroyProjectile();
-            else if (spriteY > Game1.level_floor + scaleY || spriteX > Game1.xbound + scaleX || spriteY < Game1.top_ybound - scaleY
+            else if ((spriteY > Game1.level_floor + scaleY || spriteX > Game1.xbound + scaleX || spriteY < Game1.top_ybound - scaleY)
                         && projectile_state == paction.live)
                 DestroyProjectile();
         }
@@ -461,9 +465,9 @@ namespace WindowsGame1
     class forcefield : projectile
     {
         /// <summary>
-        /// The texture is static, so all force fields share one animation state.
+        /// Each force field has its own texture and animation state.
         /// </summary>
-        static AnimatedTexture projectile1 = new AnimatedTexture();
+        AnimatedTexture projectile1 = new AnimatedTexture();
         PlayerIndex owner;
         private float red;
         private float green;
@@ -557,11 +561,13 @@ namespace WindowsGame1
             scaleY = scaleX = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -788,11 +794,13 @@ namespace WindowsGame1
             scaleY = scaleX = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;

@@ -12,7 +12,7 @@ namespace WindowsGame1
     class ball : projectile
     {
 
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
 
         float red;
         float green;
@@ -36,7 +36,7 @@ namespace WindowsGame1
             old_ScaleY = old_ScaleX = scaleY = scaleX = scaleX;
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
-            // A ball starts with 10 hits, but DestroyProjectile resets the counter to 5.
+            // A ball starts with 10 hits, and DestroyProjectile restores them.
             hitCounter = 10;
         }
 
@@ -74,6 +74,12 @@ namespace WindowsGame1
             if (shadowsOn)
                 projectile1.ClearShadows();
             projectile_state = paction.live;
+            projectile1.anim_type = TextureType.Continuous;
+            projectile1.done = false;
+            projectile1.FrameCount = 1;
+            projectile1.frame_divider = projectile1.FrameCount - 1;
+            projectile1.CurrentFrame = 0;
+            projectile1.anim_delay = 0;
 
             ptype = ProjectileType.headfire;
 
@@ -117,16 +123,18 @@ namespace WindowsGame1
             m_dSpriteVertSpeed = 0;
             m_dSpriteHorizSpeed = 0;
             v_Speed = 0;
-            hitCounter = 5;
+            hitCounter = 10;
             scaleX = scaleY = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -174,10 +182,9 @@ namespace WindowsGame1
             bb.Min = new Vector3(spriteX + scalingXfactor, spriteY + scalingYfactor * 1.5f, 0);
             bb.Max = new Vector3(spriteX+scaleX - scalingXfactor, spriteY+ scaleY -scalingYfactor*1.5f, 0);
 
-            // && binds tighter than ||, so the live-state check applies only to the top-bound
-            // test, and the floor and right-edge tests also destroy exploding balls.
-            if (spriteY > (Game1.level_floor + scaleY) || 
-                spriteX > Game1.xbound + scaleX || spriteY < Game1.top_ybound - scaleY &&
+            // Only a live ball is destroyed for leaving the arena, so an explosion plays on.
+            if ((spriteY > (Game1.level_floor + scaleY) ||
+                spriteX > Game1.xbound + scaleX || spriteY < Game1.top_ybound - scaleY) &&
                 projectile_state == paction.live)
                 DestroyProjectile();
         }

@@ -19,9 +19,9 @@ namespace WindowsGame1 {
         private bool IsWhite = true;
 
         /// <summary>
-        /// Static, so every beam instance shares one texture and animation state.
+        /// Each beam has its own texture and animation state.
         /// </summary>
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
 
         public beam() {
             pname = "beam";
@@ -84,8 +84,9 @@ namespace WindowsGame1 {
             bb.Max = new Vector3(bb.Min.X + Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + Math.Abs(scaleY) - scalingYfactor, 0f);
 
             // Only one instance plays at a time; a beam still sounding from the last shot is cut
-            // off first.
+            // off and released first.
             if (myFireBallSound != null) if (myFireBallSound.State == SoundState.Playing) myFireBallSound.Stop();
+            if (myFireBallSound != null) myFireBallSound.Dispose();
             myFireBallSound = projectile_sound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -119,6 +120,7 @@ namespace WindowsGame1 {
 
         public override void ExplodeProjectile() {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;

@@ -221,6 +221,7 @@ namespace WindowsGame1
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -258,8 +259,9 @@ namespace WindowsGame1
             v_Speed = 0;
             scaleY = scaleX = old_ScaleX;
             projectile_damage = old_damage;
-            // Stops whichever instance is current, the loop or the explosion sound.
+            // Stops and releases whichever instance is current, the loop or the explosion sound.
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         /// <summary>

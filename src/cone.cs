@@ -13,10 +13,9 @@ namespace WindowsGame1
     class cone : projectile
     {
         /// <summary>
-        /// Static, so every cone instance shares one animation; switching it to explosion frames
-        /// affects them all.
+        /// Each cone has its own animation, so switching it to explosion frames affects no other.
         /// </summary>
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
         private float red;
         private float green;
         private float blue;
@@ -35,8 +34,7 @@ namespace WindowsGame1
             scalingXfactor = (int)(scaleX * 0.1);
             scalingYfactor = (int)(scaleY * 0.1);
             red = green = blue = alpha = 1;
-            // Ten touches are allowed per shot; DestroyProjectile lowers this to 5, and nothing
-            // here restores it.
+            // Ten touches are allowed per shot; DestroyProjectile restores them.
             hitCounter = 10;
         }
         // arguments version of constructor
@@ -72,10 +70,14 @@ namespace WindowsGame1
         {
             SUPER_ON = superON;
             shadowsOn = shadows;
-            // Shadows are cleared on the shared animation, so this also affects any other cone on
-            // screen.
             if (shadowsOn) projectile1.ClearShadows();
             projectile_state = paction.live;
+            projectile1.anim_type = TextureType.Continuous;
+            projectile1.done = false;
+            projectile1.FrameCount = 1;
+            projectile1.frame_divider = projectile1.FrameCount - 1;
+            projectile1.CurrentFrame = 0;
+            projectile1.anim_delay = 0;
             // Type is forced to headfire on every shot, overriding whatever the constructor was
             // given.
             ptype = ProjectileType.headfire;
@@ -120,17 +122,19 @@ namespace WindowsGame1
             m_dSpriteVertSpeed = 0;
             m_dSpriteHorizSpeed = 0;
             v_Speed = 0;
-            hitCounter = 5;
+            hitCounter = 10;
             scaleY = scaleX = old_ScaleX;
             projectile_damage = old_damage;
             // Throws if called before Fire or Explode has ever created the sound instance.
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         // Projectile Explosion
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;

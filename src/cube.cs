@@ -174,6 +174,7 @@ namespace WindowsGame1
             scaleY = scaleX = old_ScaleX ;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
         }
 
         /// <summary>
@@ -183,6 +184,7 @@ namespace WindowsGame1
         {
             
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;

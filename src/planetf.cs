@@ -20,7 +20,7 @@ namespace WindowsGame1
         /// <summary>
         /// Static, so every planetf shares one animation and its frame state.
         /// </summary>
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
 
         private float red = 1f, green = 1f, blue = 1f, alpha = 1f;
         private bool IsWhite = true;
@@ -120,13 +120,14 @@ namespace WindowsGame1
             m_dSpriteVertSpeed = 0;
             m_dSpriteHorizSpeed = 0;
             v_Speed = 0;
-            // Sets a short hit budget for the next launch, unlike the 300 set by the constructors.
-            hitCounter = 5;
+            // Restores the 300 hits the constructors set for the next launch.
+            hitCounter = 300;
             scaleX = scaleY = old_ScaleX;
             projectile_damage = old_damage;
 
             // Throws if Fire was never called, because the sound instance is null until then.
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
 
 
@@ -134,6 +135,7 @@ namespace WindowsGame1
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
 

@@ -41,7 +41,7 @@ namespace WindowsGame1
             // scaleY is set to scaleX, so both old scales hold the 400 default that
             // DestroyProjectile restores.
             this.old_ScaleX = scaleY = scaleX; 
-            old_damage = 15;
+            projectile_damage = old_damage = 15;
             // The hit box inset is a tenth of the size, truncated: a size of 400 gives 40.
             this.scalingXfactor = (int)(this.scaleX * .1);
             this.scalingYfactor = (int)(this.scaleY * .1);
@@ -92,11 +92,12 @@ namespace WindowsGame1
         }
 
         /// <summary>
-        /// This is the only constructor that loads textures and sounds, and it never sets pname, so
-        /// the paths come out empty there. The other constructors leave loading to the caller.
+        /// This is the only constructor that loads textures and sounds, those of the shot named by
+        /// location. The other constructors leave loading to the caller.
         /// </summary>
         public projectile(GraphicsDevice device, ref ContentManager content, int speed, string location)
         {
+            this.pname = location;
             this.MaxSpeed = speed;
             LoadTextures(device, ref content);
             this.scalingXfactor = (int)(this.scaleX * .1);
@@ -220,7 +221,8 @@ namespace WindowsGame1
             }
             Facing();
 
-            // The flight sound is a fresh looping instance; the explode and destroy paths stop it.
+            // The flight sound is a fresh looping instance; the explode and destroy paths stop and
+            // release it.
             // projectile_sound must be loaded before Fire runs.
             myFireBallSound = projectile_sound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
@@ -245,6 +247,7 @@ namespace WindowsGame1
             projectile_damage = old_damage;
             // This assumes Fire has run at least once; otherwise myFireBallSound is null.
             this.myFireBallSound.Stop(true);
+            this.myFireBallSound.Dispose();
         }
 
         public virtual void ExplodeProjectile()
@@ -252,6 +255,7 @@ namespace WindowsGame1
             // The looping flight sound is replaced by a one-shot explosion through the same field,
             // so a later stop or pause reaches whichever sound is current.
             this.myFireBallSound.Stop(true);
+            this.myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -335,6 +339,8 @@ namespace WindowsGame1
 
         public void Dispose()
         {
+            if (myFireBallSound != null)
+                myFireBallSound.Dispose();
         }
     }
 }

@@ -21,7 +21,7 @@ namespace WindowsGame1
         bool IsWhite = true;
         bool stickTimerON = false;
 
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
 
         public stickball()
             : base()
@@ -68,7 +68,6 @@ namespace WindowsGame1
         public override void LoadTextures(GraphicsDevice device, ref ContentManager content)
         {
             projectile1.Load(device, ref content, fx_path + pname + "\\textures\\" + pname, 6, 3, 3, TextureType.Continuous, tint, new Vector2(1.0f, 6.0f), 0);
-            // Set on the shared static texture, so this timer applies to every stickball.
             projectile1.anim_timer.SetTimer(100);
             LoadSound();
         }
@@ -162,12 +161,14 @@ namespace WindowsGame1
             scaleX = scaleY = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             myFireBallSound = projectile_ExplodeSound.CreateInstance();
             myFireBallSound.Volume = Game1.soundFXVolume;
             myFireBallSound.Pitch = Game1.soundFXPitch;
@@ -192,7 +193,12 @@ namespace WindowsGame1
             if (IsVisible)
             {
                 Color tempcolor = new Color(red, green, blue, alpha);
-                projectile1.DrawFrame(drawBatch, new Rectangle((int)spriteX, (int)spriteY, (int)Math.Abs(scaleX), (int)scaleY), facing, tempcolor, shadowsOn);
+                int tempX;
+                if (facing_left)
+                    tempX = (int)(spriteX - Math.Abs(scaleX / 2));
+                else
+                    tempX = (int)(spriteX + scaleX / 2);
+                projectile1.DrawFrame(drawBatch, new Rectangle(tempX, (int)spriteY, (int)Math.Abs(scaleX), (int)scaleY), facing, tempcolor, shadowsOn);
             }
 
         }
@@ -230,7 +236,7 @@ namespace WindowsGame1
             else
                 tempX = (int)(spriteX + scaleX / 2);
 
-            // The box is centred on the drawn position like stone's Draw, not on spriteX.
+            // The box is centred on the drawn position, as in Draw, not on spriteX.
             bb.Min = new Vector3(tempX + scalingXfactor, spriteY - scalingYfactor/2, 0);
             bb.Max = new Vector3(tempX + Math.Abs(scaleX) - scalingXfactor, bb.Min.Y + Math.Abs(scaleY) + scalingYfactor, 0);
             if (projectile1.done && projectile_state == paction.exploding)

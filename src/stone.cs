@@ -13,7 +13,7 @@ namespace WindowsGame1
     /// </summary>
     class stone : projectile
     {
-        private static AnimatedTexture projectile1 = new AnimatedTexture();
+        private AnimatedTexture projectile1 = new AnimatedTexture();
 
         public stone()
             : base()
@@ -54,8 +54,8 @@ namespace WindowsGame1
 
         public override void LoadTextures(GraphicsDevice device, ref ContentManager content)
         {
-            // The texture is shared by every stone because projectile1 is static, so settings
-            // changed in Fire or ExplodeProjectile apply to all of them.
+            // Each stone has its own projectile1, so settings changed in Fire or
+            // ExplodeProjectile apply to that stone alone.
             projectile1.Load(device, ref content, fx_path + pname + "\\textures\\" + pname, 6, 3, 3, TextureType.Continuous, tint, new Vector2(1.0f, 6.0f), 0.0f);
             LoadSound();
         }
@@ -157,12 +157,14 @@ namespace WindowsGame1
             scaleX = scaleY = old_ScaleX;
             projectile_damage = old_damage;
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
 
         }
 
         public override void ExplodeProjectile()
         {
             myFireBallSound.Stop(true);
+            myFireBallSound.Dispose();
             // The looping flight sound is stopped before being replaced, otherwise the old
             // instance could not be reached to stop it.
             myFireBallSound = projectile_ExplodeSound.CreateInstance();

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 using Game::WindowsGame1;
 
@@ -202,6 +203,70 @@ namespace WindowsGame1.Tests
                 Assert.Equal(wide, camera.myCamera.Z, 2);
                 camera.Reset();
                 Assert.Equal(camera.cameraCenter, camera.myCamera);
+            });
+        }
+    }
+
+    [Collection("game")]
+    public class ShotRuleTests
+    {
+        readonly GameFixture fixture;
+        public ShotRuleTests(GameFixture fixture) { this.fixture = fixture; }
+
+        static readonly Rectangle Shooter = new Rectangle(0, 0, 400, 400);
+
+        // The loading constructor loads the sheet and sounds of the shot it names, ready to fire.
+        [Fact]
+        public void LoadingConstructorLoadsTheNamedShot()
+        {
+            fixture.Run(game =>
+            {
+                ContentManager content = Game1.content;
+                projectile shot = new projectile(Game1.graphics.GraphicsDevice, ref content, 2, "fireball");
+                shot.Fire(Shooter, 2, true, false, false);
+                Assert.Equal(projectile.paction.live, shot.projectile_state);
+                shot.DestroyProjectile();
+            });
+        }
+
+        // Two beams each draw their own sheet, whichever loaded last.
+        [Fact]
+        public void EachBeamDrawsItsOwnSheet()
+        {
+            fixture.Run(game =>
+            {
+                game.Title();
+                ContentManager content = Game1.content;
+                beam first = new beam("beam", 2, 4, 15, 0, 100, ProjectileType.fireball, 0);
+                beam second = new beam("cone", 2, 4, 15, 0, 100, ProjectileType.fireball, 1);
+                first.LoadTextures(Game1.graphics.GraphicsDevice, ref content);
+                second.LoadTextures(Game1.graphics.GraphicsDevice, ref content);
+                first.Fire(Shooter, 2, true, false, false);
+                first.Draw(null);
+                Assert.Same(content.Load<Texture2D>(gobjects.fx_path + "beam\\textures\\beam"), Game1.sFX.Texture);
+            });
+        }
+
+        // A stickball is drawn on its hit box, flying either way.
+        [Fact]
+        public void StickballIsDrawnOnItsHitBox()
+        {
+            fixture.Run(game =>
+            {
+                game.Title();
+                ContentManager content = Game1.content;
+                GameTime frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(16));
+                foreach (bool right in new[] { true, false })
+                {
+                    stickball ball = new stickball("stickball", 2, 0, 2, 0, 800, ProjectileType.fireball, 0);
+                    ball.LoadTextures(Game1.graphics.GraphicsDevice, ref content);
+                    ball.Fire(Shooter, .1f, right, false, false);
+                    ball.Update(ref frame);
+                    ball.Draw(null);
+                    float middle = (ball.bb.Min.X + ball.bb.Max.X) / 2;
+                    Assert.InRange(Game1.sFX.World.Translation.X, middle - 1, middle + 1);
+                    ball.DestroyProjectile();
+                }
             });
         }
     }
