@@ -3718,6 +3718,7 @@ namespace WindowsGame1
                             {
                                 superedC = false;
                                 player_state = action.sp1;
+                                animations[(int)player_state].Start_Animation();
                                 special1.Fire(new Rectangle((int)spriteX, (int)spriteY,
                                                     (int)scaleX * 4, (int)scaleY * 4),
                                                     special1.GetMaxSpeed(),
@@ -3777,6 +3778,7 @@ namespace WindowsGame1
                             {
                                 superedC = false;
                                 player_state = action.sp1;
+                                animations[(int)player_state].Start_Animation();
                                 special1.Fire(new Rectangle((int)spriteX, (int)spriteY,
                                                     (int)scaleX * 4, (int)scaleY * 4),
                                                     special1.GetMaxSpeed(),

@@ -228,6 +228,26 @@ namespace WindowsGame1.Tests
             });
         }
 
+        // Job 16: stickman's super (as its input asks for it) fires the big shot, and the
+        // fighter stands and moves again afterwards.
+        [Fact]
+        public void FighterActsAgainAfterItsSuper()
+        {
+            fixture.Run(game =>
+            {
+                game.Versus(0, 0, 1);
+                player one = Game1.gamers[0];
+                game.Until(() => one.touching_ground, 5000);
+                one.power = player.MAX_POWER;
+                one.supered = true;
+                Assert.True(game.Until(() => one.bullets[0].projectile_state == projectile.paction.live, 3000));
+                Assert.True(game.Until(() => one.player_state == action.stand, 5000), one.player_state.ToString());
+                float x = one.spriteX;
+                game.Press(Buttons.LeftThumbstickRight);
+                Assert.NotEqual(x, one.spriteX);
+            });
+        }
+
         // Job 16: a bot draws its choices anew each time, even when every frame takes as long.
         [Fact]
         public void BotChoicesVaryOnAnEvenClock()
