@@ -344,14 +344,14 @@ namespace WindowsGame1
 
             switch (current_bg)
             {
-                case 0:
+                case (int)bg.mars:
                     bg_name = "mars";
                     platformNumber = 7;
                     platformSeed = view.Width * 0.79105f;
                     platformOffset = 211;
 
                     break;
-                case 2:
+                case (int)bg.stars:
                     bg_name = "stars";
                     platformNumber = 5;
                     platformSeed = view.Width / 2.5f;
@@ -360,13 +360,13 @@ namespace WindowsGame1
                     GRAVITY = 1.4f;
 
                     break;
-                case 5:
+                case (int)bg.sewers:
                     bg_name = "sewers";
                     platformNumber = 8;
                     platformSeed = view.Width * 0.70566f;
                     platformOffset = 215;
                     break;
-                case 4:
+                case (int)bg.water:
                     bg_name = "water";
 
 
@@ -388,13 +388,13 @@ namespace WindowsGame1
 
 
                     break;
-                case 1:
+                case (int)bg.metal:
                     bg_name = "metal";
                     platformNumber = 7;
                     platformSeed = view.Width * 0.77344f;
                     platformOffset = 221;
                     break;
-                case 9:
+                case (int)bg.funky:
                     bg_name = "funky";
                     platformNumber = 10;
                     platformSeed = view.Width * 0.410f;
@@ -404,7 +404,7 @@ namespace WindowsGame1
                     myWeather.Start();
                     myWeatherLayer2.Start();
                     break;
-                case 3:
+                case (int)bg.ice:
                     bg_name = "ice";
                     platformNumber = 10;
                     platformSeed = (graphics.PreferredBackBufferWidth * 1.3255f);
@@ -418,25 +418,25 @@ namespace WindowsGame1
                     // further.
                     FRICTION = 0.1f;
                     break;
-                case 8:
+                case (int)bg.caves:
                     bg_name = "caves";
                     platformNumber = 8;
                     platformSeed = view.Width * 0.70566f;
                     platformOffset = 209;
                     break;
-                case 10:
+                case (int)bg.lava:
                     bg_name = "lava";
                     platformNumber = 8;
                     platformSeed = view.Width * 0.785169f;
                     platformOffset = 222;
                     break;
-                case 6:
+                case (int)bg.jungle:
                     bg_name = "jungle";
                     platformNumber = 10;
                     platformSeed = view.Width * 0.77566f;
                     platformOffset = 217;
                     break;
-                case 7:
+                case (int)bg.stickw:
                     bg_name = "stickw";
                     platformNumber = 8;
                     platformSeed = view.Width * 0.79105f;

@@ -24,7 +24,7 @@ namespace WindowsGame1
 
             gt = (GameTime) gameTime;
 
-            bool startPressed = gamers[veryFirst].controller_state[18];
+            bool startPressed = gamers[veryFirst].controller_state[(int)control.start];
             bool startRelease = gamers[veryFirst].StartReleased;
 
 
@@ -108,7 +108,7 @@ namespace WindowsGame1
 
 
             //a
-            bool AnormalPRESS = (gamers[veryFirst].controller_state[10]);
+            bool AnormalPRESS = (gamers[veryFirst].controller_state[(int)control.k]);
             bool Areleased = (gamers[veryFirst].Areleased);
 
             #endregion how to controls
@@ -126,9 +126,9 @@ namespace WindowsGame1
                     // A disconnected pad is skipped even if its stale state shows a press.
                     if (GamePad.GetState(gamer.player_num).IsConnected)
                         if (
-                            (gamer.controller_state[18] && gamer.StartReleased) ||
-                            (gamer.controller_state[10] && gamer.Areleased) ||
-                            (gamer.controller_state[11] && gamer.Breleased)
+                            (gamer.controller_state[(int)control.start] && gamer.StartReleased) ||
+                            (gamer.controller_state[(int)control.k] && gamer.Areleased) ||
+                            (gamer.controller_state[(int)control.sk] && gamer.Breleased)
                            )
                         {
                             // The swap exchanges only the pad index. The player objects stay in
@@ -155,14 +155,14 @@ namespace WindowsGame1
                     if (gamers[i].active)
                     {
                         //is this controller or keywboard starting
-                        startPressed = gamers[i].controller_state[18];
+                        startPressed = gamers[i].controller_state[(int)control.start];
 
                         //have they released the start button after the first "hit"
                         startRelease = gamers[i].StartReleased;
 
-                        // controller_state[24] on its own also counts as a Start press, with no
+                        // controller_state[(int)control.guide] on its own also counts as a Start press, with no
                         // release needed.
-                        if ((startPressed && startRelease) || gamers[i].controller_state[24])
+                        if ((startPressed && startRelease) || gamers[i].controller_state[(int)control.guide])
                         {
                             StartPressedPlayerNum = i;
                             break;
@@ -530,19 +530,19 @@ namespace WindowsGame1
                     t1.Update(ref gameTime);
 
                     //a
-                    AnormalPRESS = (gamers[StartPressedPlayerNum].controller_state[10]) && (gamers[StartPressedPlayerNum].Areleased);
+                    AnormalPRESS = (gamers[StartPressedPlayerNum].controller_state[(int)control.k]) && (gamers[StartPressedPlayerNum].Areleased);
 
                     //b
                     bool BnormalPRESS = (gamers[StartPressedPlayerNum].currentState.Buttons.B == ButtonState.Pressed);
                     bool Breleased = (gamers[StartPressedPlayerNum].Breleased);
 
                     //left
-                    bool leftPRESS = (gamers[StartPressedPlayerNum].controller_state[0]) ||
-                                     (gamers[StartPressedPlayerNum].controller_state[20]);
+                    bool leftPRESS = (gamers[StartPressedPlayerNum].controller_state[(int)control.up]) ||
+                                     (gamers[StartPressedPlayerNum].controller_state[(int)control.dup]);
 
                     //right
-                    bool rightPRESS = (gamers[StartPressedPlayerNum].controller_state[1]) ||
-                                      (gamers[StartPressedPlayerNum].controller_state[21]);
+                    bool rightPRESS = (gamers[StartPressedPlayerNum].controller_state[(int)control.down]) ||
+                                      (gamers[StartPressedPlayerNum].controller_state[(int)control.ddown]);
 
                     // Each entry redraws its highlight from startMenuPosition before any move in
                     // this frame, so a change shows on the next frame.
@@ -622,7 +622,7 @@ namespace WindowsGame1
                         if (AskAgain)
                         {
                             AskAgain = false;
-                            if (startMenuPosition == 0)
+                            if (startMenuPosition == (int)menu_continue_items.MENU_YES)
                             {
                                 Gstate = GameState.QuitToMain;
                                 DeleteMenu(ref myStartMenu);
@@ -706,16 +706,16 @@ namespace WindowsGame1
                             // prompt.
                             switch (startMenuPosition)
                             {
-                                case 0:
+                                case (int)pauseMenuItems.PAUSE_CONTINUE:
                                     Gstate = GameState.PlayGame;
                                     break;
-                                case 1:
+                                case (int)pauseMenuItems.PAUSE_MOVE_LIST:
                                     ShowMoves = true;
                                     break;
-                                case 2: //show controller
+                                case (int)pauseMenuItems.PAUSE_CONTROLLER: //show controller
                                     showController = true;
                                     break;
-                                case 3: //cancel match
+                                case (int)pauseMenuItems.PAUSE_QUIT: //cancel match
                                     DeleteMenu(ref myStartMenu);
                                     AskAgain = true;
                                     CreateContinueMenu();
@@ -737,13 +737,13 @@ namespace WindowsGame1
                             // In Versus only the winner's pad can leave the results. Trial mode
                             // goes back to the title, and the full game goes back to character
                             // select.
-                            AnormalPRESS = (gamers[(int) winner].controller_state[10]) && (gamers[(int) winner].Areleased);
-                            leftPRESS = (gamers[(int) winner].controller_state[0]) ||
-                                        (gamers[(int) winner].controller_state[20]);
+                            AnormalPRESS = (gamers[(int) winner].controller_state[(int)control.k]) && (gamers[(int) winner].Areleased);
+                            leftPRESS = (gamers[(int) winner].controller_state[(int)control.up]) ||
+                                        (gamers[(int) winner].controller_state[(int)control.dup]);
 
                             //right
-                            rightPRESS = (gamers[(int) winner].controller_state[1]) ||
-                                         (gamers[(int) winner].controller_state[21]);
+                            rightPRESS = (gamers[(int) winner].controller_state[(int)control.down]) ||
+                                         (gamers[(int) winner].controller_state[(int)control.ddown]);
 
                             if (t1.TimerDone())
                             {
@@ -862,17 +862,17 @@ namespace WindowsGame1
                 case GameState.Continue:
                     // On Continue only veryFirst's pad is read. The choice is 0 to go back to
                     // select or 1 to go to the title.
-                    AnormalPRESS = (gamers[veryFirst].controller_state[10]) && (gamers[veryFirst].Areleased);
+                    AnormalPRESS = (gamers[veryFirst].controller_state[(int)control.k]) && (gamers[veryFirst].Areleased);
                     if (gmusic.IsPlaying)
                         gmusic.Stop(AudioStopOptions.Immediate);
                     matchTimer.Update(ref gameTime);
                     t1.Update(ref gameTime);
-                    leftPRESS = (gamers[veryFirst].controller_state[0]) ||
-                                     (gamers[veryFirst].controller_state[20]);
+                    leftPRESS = (gamers[veryFirst].controller_state[(int)control.up]) ||
+                                     (gamers[veryFirst].controller_state[(int)control.dup]);
 
                     //right
-                    rightPRESS = (gamers[veryFirst].controller_state[1]) ||
-                                      (gamers[veryFirst].controller_state[21]);
+                    rightPRESS = (gamers[veryFirst].controller_state[(int)control.down]) ||
+                                      (gamers[veryFirst].controller_state[(int)control.ddown]);
 
                     // Moving the cursor is blocked while the Guide is open. A SaveHighScore call
                     // may have opened it.
@@ -910,9 +910,9 @@ namespace WindowsGame1
 
                         switch (startMenuPosition)
                         {
-                            case 0: //reset arcade
+                            case (int)menu_continue_items.MENU_YES: //reset arcade
                                 break;
-                            case 1: //yes, "save and go to main menu"
+                            case (int)menu_continue_items.MENU_NO: //yes, "save and go to main menu"
                                 break;
                         }
                         player1.Areleased = false;
@@ -928,12 +928,12 @@ namespace WindowsGame1
                         SaveHighScoreData();
                         switch (startMenuPosition)
                         {
-                            case 0: //go to start menu
+                            case (int)menu_continue_items.MENU_YES: //go to start menu
                                 foreach(var player in gamers)
                                     player.ResetScores();
                                 Gstate = GameState.QuitToSelect;
                                 break;
-                            case 1: //go to main menu
+                            case (int)menu_continue_items.MENU_NO: //go to main menu
                                 Gstate = GameState.QuitToMain;
                                 break;
                         }
@@ -1624,8 +1624,8 @@ namespace WindowsGame1
                     // Main-menu A needs both the press and the release flag, so the A that opened
                     // the menu does not pick an entry.
                     AnormalPRESS = (AnormalPRESS && Areleased);
-                    bool XnormalPRESS = (gamers[veryFirst].controller_state[8] && gamers[veryFirst].Xreleased);
-                    bool yPRESS = (gamers[veryFirst].controller_state[11] || gamers[veryFirst].controller_state[19]);
+                    bool XnormalPRESS = (gamers[veryFirst].controller_state[(int)control.p] && gamers[veryFirst].Xreleased);
+                    bool yPRESS = (gamers[veryFirst].controller_state[(int)control.sk] || gamers[veryFirst].controller_state[(int)control.back]);
                     try
                     {
                         leftPRESS = false;
@@ -1634,11 +1634,11 @@ namespace WindowsGame1
                         if (t1.TimerDone())
                         {
                             //setup gamepad variables
-                            leftPRESS = (gamers[veryFirst].controller_state[0]) ||
-                                             (gamers[veryFirst].controller_state[20]);
+                            leftPRESS = (gamers[veryFirst].controller_state[(int)control.up]) ||
+                                             (gamers[veryFirst].controller_state[(int)control.dup]);
 
-                            rightPRESS = (gamers[veryFirst].controller_state[1]) ||
-                                              (gamers[veryFirst].controller_state[21]);
+                            rightPRESS = (gamers[veryFirst].controller_state[(int)control.down]) ||
+                                              (gamers[veryFirst].controller_state[(int)control.ddown]);
 
                             if (leftPRESS)
                             {
@@ -1688,7 +1688,7 @@ namespace WindowsGame1
                             // purchase offer in trial mode.
                             switch (startMenuPosition)
                             {
-                                case 0: //single
+                                case (int)startMenuItems.START_BATTLE: //single
 
 
                                     // Single does not set a state here. flag2 sends it to
@@ -1697,7 +1697,7 @@ namespace WindowsGame1
                                     Gtype = GameType.Single;
                                     flag2 = true;
                                     break;
-                                case 3: //practice
+                                case (int)startMenuItems.START_PRACTICE: //practice
                                     if (!Guide.IsTrialMode)
                                     {
                                         Gstate = GameState.SelectScreen;
@@ -1714,13 +1714,13 @@ namespace WindowsGame1
                                         Gstate = GameState.GameOffer;
                                     }
                                     break;
-                                case 1: //versus
+                                case (int)startMenuItems.START_VERSUS: //versus
                                     Gstate = GameState.SelectScreen;
                                     LoadSelectionScreens();
                                     Gtype = GameType.Versus;
                                     flag2 = true;
                                     break;
-                                case 2: //multi-mode
+                                case (int)startMenuItems.START_ASSAULT: //multi-mode
                                     if (!Guide.IsTrialMode)
                                     {
                                         Gstate = GameState.SelectScreen;
@@ -1737,14 +1737,14 @@ namespace WindowsGame1
                                         Gstate = GameState.GameOffer;
                                     }
                                     break;
-                                case 4: //how to controls
+                                case (int)startMenuItems.START_INSTRUAL: //how to controls
                                     Gstate = GameState.HowToPlay;
                                     creditPos = view.Top;
                                     endingText = DoOpenFile(StorageContainer.TitleLocation + "\\" + "Content" + "\\" +
                                                             "text" +
                                                             "\\" + "instructions.txt");
                                     break;
-                                case 5: //options
+                                case (int)startMenuItems.START_OPTION: //options
                                     if (!Guide.IsTrialMode)
                                     {
                                         Gstate = GameState.LoadOptions;
@@ -1759,7 +1759,7 @@ namespace WindowsGame1
                                         Gstate = GameState.GameOffer;
                                     }
                                     break;
-                                case 6: //quit
+                                case (int)startMenuItems.START_QUIT: //quit
                                     // Quitting a trial shows the offer first. exitTrial makes B on
                                     // the offer close the game instead of returning to the title.
                                     if (Guide.IsTrialMode)
@@ -1829,19 +1829,19 @@ namespace WindowsGame1
                     break;
 
                 case GameState.ModeMenu:
-                    AnormalPRESS = (gamers[veryFirst].controller_state[10]) && (gamers[veryFirst].Areleased);
+                    AnormalPRESS = (gamers[veryFirst].controller_state[(int)control.k]) && (gamers[veryFirst].Areleased);
                     matchTimer.Update(ref gameTime);
                     t1.Update(ref gameTime);
 
                     foreach (var t in myStartMenu[0].ToList())
                         t.Update(startMenuPosition, ref gameTime);
 
-                    leftPRESS = (gamers[veryFirst].controller_state[0]) ||
-                                     (gamers[veryFirst].controller_state[20]);
+                    leftPRESS = (gamers[veryFirst].controller_state[(int)control.up]) ||
+                                     (gamers[veryFirst].controller_state[(int)control.dup]);
 
                     //right
-                    rightPRESS = (gamers[veryFirst].controller_state[1]) ||
-                                      (gamers[veryFirst].controller_state[21]);
+                    rightPRESS = (gamers[veryFirst].controller_state[(int)control.down]) ||
+                                      (gamers[veryFirst].controller_state[(int)control.ddown]);
 
                     // Mode choice: 0 is beginner and 1 is novice. The cursor stays inside 0 to 1.
                     if (t1.TimerDone() && !Guide.IsVisible)
@@ -1872,10 +1872,10 @@ namespace WindowsGame1
                         player1.Areleased = false;
                         switch (startMenuPosition)
                         {
-                            case 0: //beginner mode
+                            case (int)menu_mode_items.MENU_EZ_MODE: //beginner mode
                                 BeginnerMODE = true;
                                 break;
-                            case 1: //v1 novice mode
+                            case (int)menu_mode_items.MENU_STD_MODE: //v1 novice mode
                                 BeginnerMODE = false;
                                 break;
                         }
@@ -1888,7 +1888,7 @@ namespace WindowsGame1
                 case GameState.ErrorPage:
                     PlayMusic(ref startscreenCue, "startscreen");
                     AnormalPRESS = (AnormalPRESS && Areleased);
-                    yPRESS = (gamers[veryFirst].controller_state[11] || gamers[veryFirst].controller_state[19]);
+                    yPRESS = (gamers[veryFirst].controller_state[(int)control.sk] || gamers[veryFirst].controller_state[(int)control.back]);
                     // Here A opens the sign-in prompt, which allows online accounts only, then
                     // returns to the title.
                     if (AnormalPRESS && !Guide.IsVisible)
@@ -1910,7 +1910,7 @@ namespace WindowsGame1
                 case GameState.GameOffer:
                     PlayMusic(ref startscreenCue, "startscreen");
                     AnormalPRESS = (AnormalPRESS && Areleased);
-                    yPRESS = (gamers[veryFirst].controller_state[11] || gamers[veryFirst].controller_state[19]);
+                    yPRESS = (gamers[veryFirst].controller_state[(int)control.sk] || gamers[veryFirst].controller_state[(int)control.back]);
                     // A marketplace visit sets marketPlaceDone to false. When the Guide closes,
                     // this branch sends the player to the title and marks trial so it can be
                     // checked again.
@@ -1961,12 +1961,12 @@ namespace WindowsGame1
 
                     t1.Update(ref gameTime);
 
-                    leftPRESS = (gamers[veryFirst].controller_state[0]) ||
-                                                    (gamers[veryFirst].controller_state[20]);
+                    leftPRESS = (gamers[veryFirst].controller_state[(int)control.up]) ||
+                                                    (gamers[veryFirst].controller_state[(int)control.dup]);
 
-                    rightPRESS = (gamers[veryFirst].controller_state[1]) ||
-                                      (gamers[veryFirst].controller_state[21]);
-                    yPRESS = (gamers[veryFirst].controller_state[11] || gamers[veryFirst].controller_state[19]);
+                    rightPRESS = (gamers[veryFirst].controller_state[(int)control.down]) ||
+                                      (gamers[veryFirst].controller_state[(int)control.ddown]);
+                    yPRESS = (gamers[veryFirst].controller_state[(int)control.sk] || gamers[veryFirst].controller_state[(int)control.back]);
 
                     // The instructions scroll 4 px per frame while left or right is held.
                     if (leftPRESS)
@@ -2130,7 +2130,7 @@ namespace WindowsGame1
 
                 case GameState.Options:
                     //a
-                    AnormalPRESS = (gamers[veryFirst].controller_state[10]) && (gamers[veryFirst].Areleased);
+                    AnormalPRESS = (gamers[veryFirst].controller_state[(int)control.k]) && (gamers[veryFirst].Areleased);
 
                     //b
                     BnormalPRESS = (gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed) && (gamers[veryFirst].Breleased);
@@ -2142,20 +2142,20 @@ namespace WindowsGame1
 
                         // Options uses controller_state 2/3 and 22/23 to change values and 0/1 and
                         // 20/21 to move between rows.
-                        bool leftpress = (gamers[veryFirst].controller_state[2]) ||
-                                         (gamers[veryFirst].controller_state[22]);
+                        bool leftpress = (gamers[veryFirst].controller_state[(int)control.left]) ||
+                                         (gamers[veryFirst].controller_state[(int)control.dleft]);
 
                         //right
-                        bool rightpress = (gamers[veryFirst].controller_state[3]) ||
-                                          (gamers[veryFirst].controller_state[23]);
+                        bool rightpress = (gamers[veryFirst].controller_state[(int)control.right]) ||
+                                          (gamers[veryFirst].controller_state[(int)control.dright]);
 
                         //down
-                        rightPRESS = (gamers[veryFirst].controller_state[1]) ||
-                                          (gamers[veryFirst].controller_state[21]);
+                        rightPRESS = (gamers[veryFirst].controller_state[(int)control.down]) ||
+                                          (gamers[veryFirst].controller_state[(int)control.ddown]);
 
                         //up
-                        leftPRESS = (gamers[veryFirst].controller_state[0]) ||
-                                         (gamers[veryFirst].controller_state[20]);
+                        leftPRESS = (gamers[veryFirst].controller_state[(int)control.up]) ||
+                                         (gamers[veryFirst].controller_state[(int)control.dup]);
 
                         if (leftPRESS)
                             menuPosition--;
@@ -2344,12 +2344,12 @@ namespace WindowsGame1
                     BnormalPRESS = (gamers[veryFirst].currentState.Buttons.B == ButtonState.Pressed) && (gamers[veryFirst].Breleased);
                     if (t1.TimerDone())
                     {
-                        bool leftpress = (gamers[veryFirst].controller_state[2]) ||
-                     (gamers[veryFirst].controller_state[22]);
+                        bool leftpress = (gamers[veryFirst].controller_state[(int)control.left]) ||
+                     (gamers[veryFirst].controller_state[(int)control.dleft]);
 
                         //right
-                        bool rightpress = (gamers[veryFirst].controller_state[3]) ||
-                                          (gamers[veryFirst].controller_state[23]);
+                        bool rightpress = (gamers[veryFirst].controller_state[(int)control.right]) ||
+                                          (gamers[veryFirst].controller_state[(int)control.dright]);
 
                         // Any left or right press switches the picture. Whether the count is even
                         // or odd decides which collage is shown.

@@ -1356,10 +1356,9 @@ namespace WindowsGame1
                 }
             }
 
-            // These fixed indices are animation slots addressed by number, not by action name.
-            animations[16].done = false;
-            animations[9].Start_Animation();
-            animations[18].Start_Animation();
+            animations[(int)action.sp1].done = false;
+            animations[(int)action.death].Start_Animation();
+            animations[(int)action.win].Start_Animation();
         }
 
         public void PauseSounds(bool pauseIt)
@@ -1473,7 +1472,7 @@ namespace WindowsGame1
                     {
                         power -= 100;
                         hold_done = false;
-                        controller_state[16] = true;
+                        controller_state[(int)control.pwrup] = true;
                         player_state = action.sblock;
                         aiHit = false;
                     }
@@ -1508,17 +1507,17 @@ namespace WindowsGame1
                                 (differential > (225 / (play_ability + 0.1f)) || differential < Math.Abs(scaleX)))
                             {
                                 if (health < 30 && player_stats[(int)attributes.aggressiveness] < 0.5f)
-                                    controller_state[3] = true;
+                                    controller_state[(int)control.right] = true;
                                 else
-                                    controller_state[2] = true;
+                                    controller_state[(int)control.left] = true;
                             }
                             else if (el1_x - Math.Abs(Game1.Humans[0].scaleX / 2) > spriteX &&
                             (differential > (225 / (play_ability + 0.1f)) || differential < Math.Abs(scaleX)))
                             {
                                 if (health < 30 && player_stats[(int)attributes.aggressiveness] < 0.5f)
-                                    controller_state[2] = true;
+                                    controller_state[(int)control.left] = true;
                                 else
-                                    controller_state[3] = true;
+                                    controller_state[(int)control.right] = true;
                             }
                         }
 
@@ -1576,13 +1575,13 @@ namespace WindowsGame1
                             {
                                 if (drop)
                                     drop = false;
-                                controller_state[0] = true;
+                                controller_state[(int)control.up] = true;
 
 
                                 if (power >= 70)
                                 {
                                     if (spriteY - (scaleY * 1.2 * (double)player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
-                                        controller_state[16] = true;
+                                        controller_state[(int)control.pwrup] = true;
                                 }
                                 else
                                 {
@@ -1595,21 +1594,21 @@ namespace WindowsGame1
                         {
                             aiAttk = false;
                             aiHit = false;
-                            if (Game1.GameDifficulty>3 && health<90) controller_state[16] = true;
-                            controller_state[0] = true;
+                            if (Game1.GameDifficulty>3 && health<90) controller_state[(int)control.pwrup] = true;
+                            controller_state[(int)control.up] = true;
                             if (el1_x < spriteX)
                             {
                                 if (player_stats[(int)attributes.aggressiveness] > 0.6f)
-                                    controller_state[2] = true;
+                                    controller_state[(int)control.left] = true;
                                 else
-                                    controller_state[3] = true;
+                                    controller_state[(int)control.right] = true;
                             }
                             else if (el1_x > spriteX)
                             {
                                 if (player_stats[(int)attributes.aggressiveness] > 0.6f)
-                                    controller_state[3] = true;
+                                    controller_state[(int)control.right] = true;
                                 else
-                                    controller_state[2] = true;
+                                    controller_state[(int)control.left] = true;
                             }
                         }
 
@@ -1625,13 +1624,13 @@ namespace WindowsGame1
                                     {
                                         if (aiAttk)
                                         {
-                                            controller_state[10] = true;
+                                            controller_state[(int)control.k] = true;
                                             Areleased = true;
                                             aiAttk = false;
                                         }
                                         else
                                         {
-                                            controller_state[8] = true;
+                                            controller_state[(int)control.p] = true;
                                             Xreleased = true;
                                             aiAttk = true;
                                         }
@@ -1640,13 +1639,13 @@ namespace WindowsGame1
                                     {
                                         if (aiAttk)
                                         {
-                                            controller_state[8] = true;
+                                            controller_state[(int)control.p] = true;
                                             Xreleased = true;
                                             aiAttk = false;
                                         }
                                         else
                                         {
-                                            controller_state[10] = true;
+                                            controller_state[(int)control.k] = true;
                                             Areleased = true;
                                             aiAttk = true;
                                         }
@@ -1655,13 +1654,13 @@ namespace WindowsGame1
                                     {
                                         if (aiAttk)
                                         {
-                                            controller_state[9] = true;
+                                            controller_state[(int)control.sp] = true;
                                             Yreleased = true;
                                             aiAttk = false;
                                         }
                                         else
                                         {
-                                            controller_state[8] = true;
+                                            controller_state[(int)control.p] = true;
                                             Xreleased = true;
                                             aiAttk = true;
                                         }
@@ -1670,13 +1669,13 @@ namespace WindowsGame1
                                     {
                                         if (aiAttk)
                                         {
-                                            controller_state[11] = true;
+                                            controller_state[(int)control.sk] = true;
                                             Breleased = true;
                                             aiAttk = false;
                                         }
                                         else
                                         {
-                                            controller_state[10] = true;
+                                            controller_state[(int)control.k] = true;
                                             Areleased = true;
                                             aiAttk = true;
                                         }
@@ -1711,7 +1710,7 @@ namespace WindowsGame1
                                             hold_done = false;
 
                                         else if (result == 1)
-                                            controller_state[0] = true;
+                                            controller_state[(int)control.up] = true;
 
                                         else drop = true;
                                     }
@@ -1765,7 +1764,7 @@ namespace WindowsGame1
             {
                 power -= 100;
                 hold_done = false;
-                controller_state[16] = true;
+                controller_state[(int)control.pwrup] = true;
                 player_state = action.sblock;
                 SBLOCKON = true;
                 score_now += 1000;
@@ -1806,7 +1805,7 @@ namespace WindowsGame1
                 if (decision1 && !aiHit)
                 {
                     if (Game1.GameDifficulty > 5 && player_stats[(int)attributes.aggressiveness] > 0.5)
-                        controller_state[16] = true;
+                        controller_state[(int)control.pwrup] = true;
                     
                     // The bot only walks when it is far away (225 / (play_ability + 0.1), which is
                     // about 643 at 0.25) or overlapping closer than its own width. In between it
@@ -1817,18 +1816,18 @@ namespace WindowsGame1
                         // Low health combined with low aggressiveness reverses the direction, so
                         // timid bots retreat instead of closing in.
                         if (health < 30 && player_stats[(int)attributes.aggressiveness] < 0.5f )
-                            controller_state[3] = true;
+                            controller_state[(int)control.right] = true;
                         else
-                            controller_state[2] = true;
+                            controller_state[(int)control.left] = true;
                     }
                     //find way around collision detection bug
                     else if (el1_x - Math.Abs(Game1.Humans[0].scaleX / 2f) > spriteX -Math.Abs(scaleX/3) &&
                     (differential > (225 / (play_ability + 0.1f)) || differential < Math.Abs(scaleX/2)))
                     {
                         if (health < 30 && player_stats[(int)attributes.aggressiveness] < 0.5f )
-                            controller_state[2] = true;
+                            controller_state[(int)control.left] = true;
                         else
-                            controller_state[3] = true;
+                            controller_state[(int)control.right] = true;
                     }
                 }
 
@@ -1917,7 +1916,7 @@ namespace WindowsGame1
                     {
                         if (drop)
                             drop = false;
-                        controller_state[0] = true;
+                        controller_state[(int)control.up] = true;
 
 
                         if (power >= 70)
@@ -1925,7 +1924,7 @@ namespace WindowsGame1
                             // The bot only adds the boosted jump when it can expect to reach the
                             // human's height with 1.2 × height × power stat divided by GRAVITY.
                             if (spriteY - (scaleY * 1.2 * (double)player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
-                                controller_state[16] = true;
+                                controller_state[(int)control.pwrup] = true;
                         }
                         else
                         {
@@ -1943,21 +1942,21 @@ namespace WindowsGame1
                 {
                     aiAttk = false;
                     aiHit = false;
-                    if (Game1.GameDifficulty>3 && health<90) controller_state[16] = true;
-                    controller_state[0] = true;
+                    if (Game1.GameDifficulty>3 && health<90) controller_state[(int)control.pwrup] = true;
+                    controller_state[(int)control.up] = true;
                     if (el1_x < spriteX)
                     {
                         if (player_stats[(int)attributes.aggressiveness] > 0.6f)
-                            controller_state[2] = true;
+                            controller_state[(int)control.left] = true;
                         else
-                            controller_state[3] = true;
+                            controller_state[(int)control.right] = true;
                     }
                     else if (el1_x > spriteX)
                     {
                         if (player_stats[(int)attributes.aggressiveness] > 0.6f)
-                            controller_state[3] = true;
+                            controller_state[(int)control.right] = true;
                         else
-                            controller_state[2] = true;
+                            controller_state[(int)control.left] = true;
                     }
                 }
 
@@ -1972,12 +1971,12 @@ namespace WindowsGame1
                         if (Game1.GameDifficulty > 4)
                         {
                             if(Game1.GameDifficulty >6 || play_ability>0.5)
-                                controller_state[16] = true;
+                                controller_state[(int)control.pwrup] = true;
 
                             if (!comboOn)
                             {
-                                controller_state[10] = true;
-                                controller_state[16] = true;
+                                controller_state[(int)control.k] = true;
+                                controller_state[(int)control.pwrup] = true;
                                 Areleased = true;
                             }
                             else
@@ -1987,7 +1986,7 @@ namespace WindowsGame1
                                 int sequence = rnum.Next(9, 12);
 
                                 controller_state[rnum.Next(9, 12)] = true;
-                                controller_state[16] = true;
+                                controller_state[(int)control.pwrup] = true;
                                 Breleased = true;
                                 Areleased = true;
                                 Xreleased = true;
@@ -2001,13 +2000,13 @@ namespace WindowsGame1
                             {
                                 if (aiAttk)
                                 {
-                                    controller_state[10] = true;
+                                    controller_state[(int)control.k] = true;
                                     Areleased = true;
                                     aiAttk = false;
                                 }
                                 else
                                 {
-                                    controller_state[8] = true;
+                                    controller_state[(int)control.p] = true;
                                     Xreleased = true;
                                     aiAttk = true;
                                 }
@@ -2016,13 +2015,13 @@ namespace WindowsGame1
                             {
                                 if (aiAttk)
                                 {
-                                    controller_state[8] = true;
+                                    controller_state[(int)control.p] = true;
                                     Xreleased = true;
                                     aiAttk = false;
                                 }
                                 else
                                 {
-                                    controller_state[10] = true;
+                                    controller_state[(int)control.k] = true;
                                     Areleased = true;
                                     aiAttk = true;
                                 }
@@ -2031,13 +2030,13 @@ namespace WindowsGame1
                             {
                                 if (aiAttk)
                                 {
-                                    controller_state[9] = true;
+                                    controller_state[(int)control.sp] = true;
                                     Yreleased = true;
                                     aiAttk = false;
                                 }
                                 else
                                 {
-                                    controller_state[8] = true;
+                                    controller_state[(int)control.p] = true;
                                     Xreleased = true;
                                     aiAttk = true;
                                 }
@@ -2046,13 +2045,13 @@ namespace WindowsGame1
                             {
                                 if (aiAttk)
                                 {
-                                    controller_state[11] = true;
+                                    controller_state[(int)control.sk] = true;
                                     Breleased = true;
                                     aiAttk = false;
                                 }
                                 else
                                 {
-                                    controller_state[10] = true;
+                                    controller_state[(int)control.k] = true;
                                     Areleased = true;
                                     aiAttk = true;
                                 }
@@ -2071,10 +2070,10 @@ namespace WindowsGame1
                         }
 
                         if (power >= 200 && (Game1.GameDifficulty * play_ability) > 5 && play_ability > 0.7)
-                            controller_state[16] = true;
+                            controller_state[(int)control.pwrup] = true;
                         else
                             if (power >= 100 && (Game1.GameDifficulty * play_ability) > 2 && play_ability > 0.7)
-                                controller_state[16] = true;
+                                controller_state[(int)control.pwrup] = true;
                                                 
                     }
                     else
@@ -2105,7 +2104,7 @@ namespace WindowsGame1
                                     hold_done = false;
 
                                 else if (result == 1)
-                                    controller_state[0] = true;
+                                    controller_state[(int)control.up] = true;
 
                                 else drop = true;
                             }
@@ -2363,7 +2362,7 @@ namespace WindowsGame1
                     power = MAX_POWER;
                 // SBLOCKON is set by TakeDamage2 or the AI when a super block is paid for. This
                 // step turns that flag into the knockback and animation exactly once.
-                if (!hold_done && controller_state[16] && player_state == action.hurt)
+                if (!hold_done && controller_state[(int)control.pwrup] && player_state == action.hurt)
                     if (SBLOCKON)
                     {
                         //X
@@ -2514,7 +2513,7 @@ namespace WindowsGame1
                     else if (hold_done && action_done)
                     {
                         //xbox's A button
-                        if (controller_state[10]  && Areleased)
+                        if (controller_state[(int)control.k]  && Areleased)
                         {
                             Game1.slashSFX.Play(Game1.soundFXVolume, myPitch, Game1.soundFXPan);
                             // The check happens before the addition, so power can pass MAX_POWER
@@ -2539,7 +2538,7 @@ namespace WindowsGame1
                             action_done = false;
                             Areleased = false;
                         }
-                        else if (controller_state[11] && Breleased)
+                        else if (controller_state[(int)control.sk] && Breleased)
                         {
                             Game1.slashSFX.Play(Game1.soundFXVolume, myPitch, Game1.soundFXPan);
                             if (power < MAX_POWER) 
@@ -2562,7 +2561,7 @@ namespace WindowsGame1
                             action_done = false;
                             Breleased = false;
                         }
-                        else if (controller_state[8]&& Xreleased)
+                        else if (controller_state[(int)control.p]&& Xreleased)
                         {
                             Game1.slashSFX.Play(Game1.soundFXVolume, myPitch, Game1.soundFXPan);
                             if (power < MAX_POWER) 
@@ -2599,7 +2598,7 @@ namespace WindowsGame1
                             action_done = false;
                             Xreleased = false;
                         }
-                        else if (controller_state[9]  && Yreleased)
+                        else if (controller_state[(int)control.sp]  && Yreleased)
                         {
                             Game1.slashSFX.Play(Game1.soundFXVolume, myPitch, Game1.soundFXPan);
                             if (power < MAX_POWER) 
@@ -2672,7 +2671,7 @@ namespace WindowsGame1
                                     if (firePos >= 0 && firePos < MAX_PROJECTILE_COUNT)
                                     {
 
-                                        if (controller_state[16])
+                                        if (controller_state[(int)control.pwrup])
                                         {
                                             // The powered shot needs and takes three times the
                                             // consumption.
@@ -2717,7 +2716,7 @@ namespace WindowsGame1
                             // ÷ 0.5 instead of ÷ 0.8, and power drains by 1 per step while the
                             // stick is off centre. For example, speed 1.0 at 16 ms gives a cap of
                             // 32 instead of 20.
-                            if (controller_state[16] && power >= 1)
+                            if (controller_state[(int)control.pwrup] && power >= 1)
                             {
                                 gobjects.PlaySound(ref Game1.airSoundCue, "rush", 
                                                    ref Game1.SBank, true);
@@ -2879,7 +2878,7 @@ namespace WindowsGame1
                                     // A boosted jump costs P_JUMP_DRAIN (70) and uses 27 × the
                                     // power stat instead of 20. For example, bigguy's 1.15 gives
                                     // 31.05 instead of 23.
-                                    if(controller_state[16]&& power >= P_JUMP_DRAIN)
+                                    if(controller_state[(int)control.pwrup]&& power >= P_JUMP_DRAIN)
                                     {
                                         JumpStrength = (float)(27.00 * player_stats[(int)attributes.power]);
                                         power -= P_JUMP_DRAIN;
@@ -2922,7 +2921,7 @@ namespace WindowsGame1
 
                         // Slot 14 is RightShoulder. Pressing it starts both ground and air block
                         // animations, because the next step picks one by touching_ground.
-                        if (controller_state[14] && hold_done)
+                        if (controller_state[(int)control.blk] && hold_done)
                         {
                             animations[(int)action.block].Start_Animation();
 
@@ -2936,7 +2935,7 @@ namespace WindowsGame1
 
                     else if (!hold_done)//if action button is pressed
                     {
-                        if (controller_state[16] && power >= 50)
+                        if (controller_state[(int)control.pwrup] && power >= 50)
                         {
                             gobjects.PlaySound(ref Game1.airSoundCue, "rush", ref 
                                                Game1.SBank, true);
@@ -3150,91 +3149,91 @@ namespace WindowsGame1
                     x_right = (currentState.ThumbSticks.Right.X);
                     y_right = (currentState.ThumbSticks.Right.Y);
 
-                    if (currentState.DPad.Up == ButtonState.Pressed) controller_state[20] = true;
-                    if (currentState.DPad.Down == ButtonState.Pressed) controller_state[21] = true;
+                    if (currentState.DPad.Up == ButtonState.Pressed) controller_state[(int)control.dup] = true;
+                    if (currentState.DPad.Down == ButtonState.Pressed) controller_state[(int)control.ddown] = true;
 
                     // The D-pad overrides the stick's x value, so the D-pad wins when both are
                     // used.
                     if (currentState.DPad.Left == ButtonState.Pressed)
                     {
-                        controller_state[22] = true; x_left = -1;
+                        controller_state[(int)control.dleft] = true; x_left = -1;
                     }
                     if (currentState.DPad.Right == ButtonState.Pressed)
                     {
-                        controller_state[23] = true; x_left = 1;
+                        controller_state[(int)control.dright] = true; x_left = 1;
                     }
 
-                    if (x_left > 0 || controller_state[23])
+                    if (x_left > 0 || controller_state[(int)control.dright])
                         controller_state[(int)control.right] = true;
-                    else if (x_left < 0 || controller_state[22])
+                    else if (x_left < 0 || controller_state[(int)control.dleft])
                         controller_state[(int)control.left] = true;
 
-                    if (y_left > 0 || controller_state[20])
+                    if (y_left > 0 || controller_state[(int)control.dup])
                         controller_state[(int)control.up] = true;
-                    else if (y_left < 0 || controller_state[21])
+                    else if (y_left < 0 || controller_state[(int)control.ddown])
                         controller_state[(int)control.down] = true;
 
                     // Diagonals are built here: 4 is up-left, 5 is up-right, 6 is down-left, 7 is
                     // down-right. They match the diagonal entries used in the special-move tables.
-                    controller_state[5] = (controller_state[(int)control.up] && controller_state[(int)control.right]) ||
-                                         ((controller_state[20] && controller_state[23]));
+                    controller_state[(int)control.upright] = (controller_state[(int)control.up] && controller_state[(int)control.right]) ||
+                                         ((controller_state[(int)control.dup] && controller_state[(int)control.dright]));
 
-                    controller_state[7] = (controller_state[(int)control.down] && controller_state[(int)control.right]) ||
-                                         ((controller_state[21] && controller_state[23]));
+                    controller_state[(int)control.downright] = (controller_state[(int)control.down] && controller_state[(int)control.right]) ||
+                                         ((controller_state[(int)control.ddown] && controller_state[(int)control.dright]));
 
-                    controller_state[4] = (controller_state[(int)control.up] && controller_state[(int)control.left]) ||
-                                         ((controller_state[20] && controller_state[22]));
+                    controller_state[(int)control.upleft] = (controller_state[(int)control.up] && controller_state[(int)control.left]) ||
+                                         ((controller_state[(int)control.dup] && controller_state[(int)control.dleft]));
 
-                    controller_state[6] = (controller_state[(int)control.down] && controller_state[(int)control.left]) ||
-                                         ((controller_state[21] && controller_state[22]));
+                    controller_state[(int)control.downleft] = (controller_state[(int)control.down] && controller_state[(int)control.left]) ||
+                                         ((controller_state[(int)control.ddown] && controller_state[(int)control.dleft]));
 
 
 
-                    if (currentState.Buttons.BigButton == ButtonState.Pressed) controller_state[24] = true;
+                    if (currentState.Buttons.BigButton == ButtonState.Pressed) controller_state[(int)control.guide] = true;
 
-                    if (currentState.Buttons.Start == ButtonState.Pressed) controller_state[18] = true;
+                    if (currentState.Buttons.Start == ButtonState.Pressed) controller_state[(int)control.start] = true;
                     else if (currentState.Buttons.Start == ButtonState.Released) StartReleased = true;
                     // Back only fires on the frame it goes down, by comparing it with the previous
                     // pad state.
                     if (currentState.Buttons.Back == ButtonState.Pressed &&
-                       m_PreviousGamePadState.Buttons.Back == ButtonState.Released) controller_state[19] = true;
+                       m_PreviousGamePadState.Buttons.Back == ButtonState.Released) controller_state[(int)control.back] = true;
 
                     if (currentState.Buttons.A == ButtonState.Pressed)
                     {
-                        controller_state[10] = true;
+                        controller_state[(int)control.k] = true;
                     }
                     else if (m_PreviousGamePadState.Buttons.A == ButtonState.Released)
                         Areleased = true;
 
                     if (currentState.Buttons.X == ButtonState.Pressed)
-                        controller_state[8] = true;
+                        controller_state[(int)control.p] = true;
                     else if (currentState.Buttons.X == ButtonState.Released)
                         Xreleased = true;
                         
 
                     if (currentState.Buttons.Y == ButtonState.Pressed)
                     {
-                        controller_state[9] = true;
+                        controller_state[(int)control.sp] = true;
                     }
                     else if (currentState.Buttons.Y == ButtonState.Released) Yreleased = true;
 
                     if (currentState.Buttons.B == ButtonState.Pressed)
                     {
-                        controller_state[11] = true;
+                        controller_state[(int)control.sk] = true;
                     }
                     else if (currentState.Buttons.B == ButtonState.Released) Breleased = true;
 
 
                     if (currentState.Buttons.RightShoulder == ButtonState.Pressed)
                     {
-                        controller_state[14] = true;
+                        controller_state[(int)control.blk] = true;
                     }
                     else if (currentState.Buttons.RightShoulder == ButtonState.Released)
                         hold_done = true;
 
                     if (currentState.Buttons.LeftShoulder == ButtonState.Pressed)
                     {
-                        controller_state[16] = true;
+                        controller_state[(int)control.pwrup] = true;
                     }
 
                     if (Game1.Gstate == GameState.PlayGame)
@@ -3286,7 +3285,7 @@ namespace WindowsGame1
                         Game1.Gtype != GameType.Practice && Game1.Gtype != GameType.Options &&
                         Game1.Gtype != GameType.Single && Game1.Gtype != GameType.TeamVS)
                     {
-                        controller_state[18] = true;
+                        controller_state[(int)control.start] = true;
                         StartReleased = true;
                         m_PreviousGamePadState = currentState;
                         controller_state.CopyTo(prev_controller_state, 0);//copy current to prev;
@@ -4208,7 +4207,7 @@ namespace WindowsGame1
                         // Holding both shoulders (16 and 14) with at least 100 power turns the hit
                         // into a super block: damage still applies, but the target is thrown back
                         // in the super-block state.
-                        if (controller_state[16] && controller_state[14] && power >= 100)
+                        if (controller_state[(int)control.pwrup] && controller_state[(int)control.blk] && power >= 100)
                         {
                             player_state = action.sblock;
                             SBLOCKON = true;
@@ -4384,7 +4383,7 @@ namespace WindowsGame1
 
                         // In this overload the super block costs power but adds no knockback of
                         // its own. The hit's own push below still applies.
-                        if (controller_state[16] && controller_state[14] && power >= 100)
+                        if (controller_state[(int)control.pwrup] && controller_state[(int)control.blk] && power >= 100)
                         {
                             player_state = action.sblock;
                             SBLOCKON = true;
@@ -4574,7 +4573,7 @@ namespace WindowsGame1
 
                         // A successful super block takes the full damage below but gives no score
                         // or combo to the shooter.
-                        if (controller_state[16] && controller_state[14] && power >= 100)
+                        if (controller_state[(int)control.pwrup] && controller_state[(int)control.blk] && power >= 100)
                         {
                             player_state = action.sblock;
                             SBLOCKON = true;
@@ -4614,7 +4613,7 @@ namespace WindowsGame1
                         }
 
                         //counter attack...player blocks and counters if special button is pushed
-                        if (power >= 50 && controller_state[16])
+                        if (power >= 50 && controller_state[(int)control.pwrup])
                         {
                             Game1.shrinkSFX.Play(Game1.soundFXVolume, myPitch, Game1.soundFXPan);
                             health -= (int)(damage * 0.1);
@@ -4728,7 +4727,7 @@ namespace WindowsGame1
 
                     // Holding slot 16 spends 10 power to stretch the window by half. The result is
                     // then capped at 1500 ms.
-                    if (controller_state[16])
+                    if (controller_state[(int)control.pwrup])
                     {
                         if (power >= 10)
                         {
@@ -4783,7 +4782,7 @@ namespace WindowsGame1
                             // hit becomes a counter: the attacker is thrown back and the defender
                             // goes into super block. The return skips the body push and projectile
                             // checks for this frame.
-                            if (ob2.controller_state[16] && ob2.controller_state[14] && ob2.power >= 100)
+                            if (ob2.controller_state[(int)control.pwrup] && ob2.controller_state[(int)control.blk] && ob2.power >= 100)
                             {
                                 int factor = 1;
 
@@ -4808,7 +4807,7 @@ namespace WindowsGame1
                             // cannot land again on every frame of overlap.
                             if (attackWindow.TimerDone())
                             {
-                                if (controller_state[16])
+                                if (controller_state[(int)control.pwrup])
                                 {
                                     // Attacking with slot 16 held against a guarding target breaks
                                     // the block. A heavy attack costs 200 power. A light one costs
@@ -4849,7 +4848,7 @@ namespace WindowsGame1
                         }
                         else if (facing_left && spriteX > ob2.spriteX)
                         {
-                            if (ob2.controller_state[16] && ob2.controller_state[14] && ob2.power >= 100)
+                            if (ob2.controller_state[(int)control.pwrup] && ob2.controller_state[(int)control.blk] && ob2.power >= 100)
                             {
                                 int factor = 1;
 
@@ -4872,7 +4871,7 @@ namespace WindowsGame1
 
                             if (attackWindow.TimerDone())
                             {
-                                if (controller_state[16])
+                                if (controller_state[(int)control.pwrup])
                                 {
                                     if (power >= 200 && !ob2.hold_done && (player_state == action.skick || player_state == action.spunch))
                                     {

@@ -465,7 +465,7 @@ namespace WindowsGame1
                         for (int a = 0; a < p_number; a++)
                         {
                             if (GamePad.GetState(p[a].player_num).IsConnected)
-                                if (p[a].controller_state[18] == true && selector[a].active == false && selectBackground == false) //if a player hasnt chosen a character but tries to join, join the game
+                                if (p[a].controller_state[(int)control.start] == true && selector[a].active == false && selectBackground == false) //if a player hasnt chosen a character but tries to join, join the game
                                 {
                                     // In Single and TeamVS only one human may join. In the other
                                     // modes, joiners fill selector slots in order.
@@ -496,7 +496,7 @@ namespace WindowsGame1
                             {
                                 if (selector[a].active == true && selector[a].selected == false) //has joined but not yet selected a character
                                 {
-                                    if (p[a].controller_state[10] == true && p[a].Areleased == true)
+                                    if (p[a].controller_state[(int)control.k] == true && p[a].Areleased == true)
                                     {
                                         // When the cursor is on Random, a fighter index is drawn.
                                         // Next(0, 11) yields 0..10 and includes the boss slot;
@@ -555,14 +555,14 @@ namespace WindowsGame1
                                     // Up and down move a whole row (±2). Right only works from a
                                     // left (even) cell and left only from a right (odd) cell, so
                                     // the cursor never wraps between rows.
-                                    if (p[a].controller_state[0] == true || p[a].controller_state[20] == true) //up
+                                    if (p[a].controller_state[(int)control.up] == true || p[a].controller_state[(int)control.dup] == true) //up
                                         selector[a].hblock -= 2;
-                                    if (p[a].controller_state[1] == true || p[a].controller_state[21] == true) //down
+                                    if (p[a].controller_state[(int)control.down] == true || p[a].controller_state[(int)control.ddown] == true) //down
                                         selector[a].hblock += 2;
-                                    if (p[a].controller_state[3] == true || p[a].controller_state[23] == true) //right
+                                    if (p[a].controller_state[(int)control.right] == true || p[a].controller_state[(int)control.dright] == true) //right
                                         if (selector[a].hblock % 2 == 0)
                                             selector[a].hblock += 1;
-                                    if (p[a].controller_state[2] == true || p[a].controller_state[22] == true) //left
+                                    if (p[a].controller_state[(int)control.left] == true || p[a].controller_state[(int)control.dleft] == true) //left
                                         if ((selector[a].hblock + 1) % 2 == 0)
                                             selector[a].hblock -= 1;
                                     // A move past either end is undone by one row, so the cursor
@@ -577,7 +577,7 @@ namespace WindowsGame1
                                 }
                                 else if (selector[a].selected == true && selector[a].colorSelected == false) //selected a character, but not a costume
                                 {
-                                    if (p[a].controller_state[10] == true && p[a].Areleased == true)
+                                    if (p[a].controller_state[(int)control.k] == true && p[a].Areleased == true)
                                     {
                                         // Versus cannot be readied until at least two players have
                                         // joined; the other modes allow it alone.
@@ -604,12 +604,12 @@ namespace WindowsGame1
                                             p[a].Breleased = false;
                                             PlaySound(ref Game1.exitMenu, "exit", ref Game1.SBank);
                                         }
-                                        if (p[a].controller_state[0] == true || p[a].controller_state[20] == true) //up
+                                        if (p[a].controller_state[(int)control.up] == true || p[a].controller_state[(int)control.dup] == true) //up
                                         {
                                             selector[a].selColor--;
                                             PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
                                         }
-                                        if (p[a].controller_state[1] == true || p[a].controller_state[21] == true) //down
+                                        if (p[a].controller_state[(int)control.down] == true || p[a].controller_state[(int)control.ddown] == true) //down
                                         {
                                             selector[a].selColor++;
                                             PlaySound(ref Game1.menu_Selection, "menu", ref Game1.SBank);
@@ -642,7 +642,7 @@ namespace WindowsGame1
                     }
                     if (selectBackground == true && t1.TimerDone())
                     {
-                        if (p[first_Ready].controller_state[10] == true && p[first_Ready].Areleased == true)
+                        if (p[first_Ready].controller_state[(int)control.k] == true && p[first_Ready].Areleased == true)
                         {
                             if (backgrounds[sel_bg].Name.ToLower().Equals("locked"))
                             {
@@ -659,9 +659,9 @@ namespace WindowsGame1
                         }
                         if (bg_selected == false)
                         {
-                            if (p[first_Ready].controller_state[3] == true || p[first_Ready].controller_state[23] == true) //right
+                            if (p[first_Ready].controller_state[(int)control.right] == true || p[first_Ready].controller_state[(int)control.dright] == true) //right
                                 sel_bg++;
-                            if (p[first_Ready].controller_state[2] == true || p[first_Ready].controller_state[22] == true) //left
+                            if (p[first_Ready].controller_state[(int)control.left] == true || p[first_Ready].controller_state[(int)control.dleft] == true) //left
                                 sel_bg--;
                             // Arena choice wraps around at both ends, unlike the character grid,
                             // which stops.
