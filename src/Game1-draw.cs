@@ -733,14 +733,14 @@ namespace WindowsGame1
 
                    case GameState.TopScores:
                        TitleBatch.Begin();
-                       int endsAbhgwidth = (int)(view.Height);
-                        int endsbheight = (endsAbhgwidth);
+                       int endswidthTop = (int)(view.Height);
+                        int endsheightTop = (endswidthTop);
 
 
 
-                        TitleBatch.Draw(ending, new Rectangle(graphics.PreferredBackBufferWidth / 2 - endsAbhgwidth / 2,
-                            view.Height / 2 - endsbheight / 2
-                        , endsAbhgwidth, endsbheight), Color.Gray);
+                        TitleBatch.Draw(ending, new Rectangle(graphics.PreferredBackBufferWidth / 2 - endswidthTop / 2,
+                            view.Height / 2 - endsheightTop / 2
+                        , endswidthTop, endsheightTop), Color.Gray);
 
                         TitleBatch.DrawString(gamefont, "TOP SCORES", new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top),
                            Color.White,
@@ -752,12 +752,12 @@ namespace WindowsGame1
 
                         for (int stats_render = 0; stats_render < gameDatum.Count; stats_render++)
                         {
-                            float Yonly = gamefont.LineSpacing * 0.25f;
+                            float rowSpacing = gamefont.LineSpacing * 0.25f;
                             string add_Scores = gameDatum[stats_render].PlayerNames + "     " + gameDatum[stats_render].PlayerScores.ToString("0000000") +
                                                    "     " + gameDatum[stats_render].PlayerCharacterUsed.ToString().ToUpper();
 
                             TitleBatch.DrawString(gamefont, gameDatum[stats_render].PlayerNames, new Vector2(graphics.PreferredBackBufferWidth / 2, 
-                                     view.Top + Yonly * 2 + Yonly * 1f * (stats_render + 1)),
+                                     view.Top + rowSpacing * 2 + rowSpacing * 1f * (stats_render + 1)),
                               Color.White,
                               0,
                               new Vector2(gamefont.MeasureString("                            ").X, 0),
@@ -766,7 +766,7 @@ namespace WindowsGame1
                               0.5f);
 
                             TitleBatch.DrawString(gamefont, gameDatum[stats_render].PlayerScores.ToString("0000000"),
-                              new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top + Yonly * 2 + Yonly * 1f * (stats_render + 1)),
+                              new Vector2(graphics.PreferredBackBufferWidth / 2, view.Top + rowSpacing * 2 + rowSpacing * 1f * (stats_render + 1)),
                               Color.White,
                               0,
                               new Vector2(gamefont.MeasureString("0000000").X / 2, 0),
@@ -777,7 +777,7 @@ namespace WindowsGame1
                              
                             TitleBatch.DrawString(gamefont, gameDatum[stats_render].PlayerCharacterUsed.ToString().ToUpper(),
                               new Vector2(graphics.PreferredBackBufferWidth / 2,
-                                  view.Top + Yonly * 2 + Yonly * 1f * (stats_render + 1)),
+                                  view.Top + rowSpacing * 2 + rowSpacing * 1f * (stats_render + 1)),
                               Color.White,
                               0,
                               new Vector2(-gamefont.MeasureString("             ").X, 0),

@@ -107,12 +107,12 @@ namespace WindowsGame1
                 // A fixed offset of two scaled line-heights left of centre is used, no matter how
                 // long the text is.
                 float middle_point = 2;
-                menu_element tempLogo = new menu_element(a,
+                menu_element menuItem = new menu_element(a,
                     (int)((Game1.graphics.PreferredBackBufferWidth / 2) - (middle_point * gamefont.LineSpacing * Game1.gameFontSize)),
                     ((view.Height / 2) + (int)(Game1.graphics.PreferredBackBufferHeight * .125)) + (a * difY),
                     false, Color.White, Color.Gold, ref Game1.content, Game1.graphics.GraphicsDevice, true);
-                tempLogo.SetText(tempText);
-                myMenu.Add(tempLogo);
+                menuItem.SetText(tempText);
+                myMenu.Add(menuItem);
             }
             // Each menu is appended to myStartMenu, so this adds one more menu and keeps those
             // already in the list.
@@ -147,12 +147,12 @@ namespace WindowsGame1
                 // Get the string length
                 float middle_point = (tempText.Length / 2) - 1;
 
-                menu_element tempLogo = new menu_element(a,
+                menu_element menuItem = new menu_element(a,
                     (int)((Game1.graphics.PreferredBackBufferWidth / 2) - (middle_point * gamefont.LineSpacing * Game1.gameFontSize)),
                     ((view.Height / 2) + (int)(Game1.graphics.PreferredBackBufferHeight * 0.025)) + (a * difY),
                     false, Color.White, Color.Gold, ref Game1.content, Game1.graphics.GraphicsDevice, true, false);
-                tempLogo.SetText(tempText);
-                myMenu.Add(tempLogo);
+                menuItem.SetText(tempText);
+                myMenu.Add(menuItem);
             }
             myStartMenu.Add(myMenu);
         }
@@ -180,12 +180,12 @@ namespace WindowsGame1
                         break;
                 }
                 float middle_point = 2;
-                menu_element tempLogo = new menu_element(a,
+                menu_element menuItem = new menu_element(a,
                     (int)((Game1.graphics.PreferredBackBufferWidth / 2) - (middle_point * gamefont.LineSpacing * Game1.gameFontSize)),
                     ((view.Height / 2) + (int)(Game1.graphics.PreferredBackBufferHeight * 0.125)) + (a * difY),
                     false, Color.White, Color.Gold, ref Game1.content, Game1.graphics.GraphicsDevice, true);
-                tempLogo.SetText(tempText);
-                myMenu.Add(tempLogo);
+                menuItem.SetText(tempText);
+                myMenu.Add(menuItem);
             }
             myStartMenu.Add(myMenu);
         }
@@ -241,12 +241,12 @@ namespace WindowsGame1
                 }
                 // The main menu starts at the vertical centre of the view and adds no extra
                 // screen-height offset.
-                menu_element tempLogo = new menu_element(a,
+                menu_element menuItem = new menu_element(a,
                     (int)((Game1.graphics.PreferredBackBufferWidth / 2) - (middle_point * gamefont.LineSpacing * Game1.gameFontSize)),
                     ((view.Height / 2) + (a * difY)),
                     false, Color.White, Color.Gold, ref Game1.content, Game1.graphics.GraphicsDevice, is_enabled);
-                tempLogo.SetText(tempText);
-                myMenu.Add(tempLogo);
+                menuItem.SetText(tempText);
+                myMenu.Add(menuItem);
             }
             myStartMenu.Add(myMenu);
         }
@@ -635,9 +635,9 @@ namespace WindowsGame1
                 // the lowest score, so removing it keeps exactly ten entries. If the table held
                 // fewer than ten entries, this would throw.
                 Game1.gameDatum.RemoveAt(10);
-                // DoneCrap is set only after the table has been updated, so it marks the end of
+                // GuideTaskDone is set only after the table has been updated, so it marks the end of
                 // the name-entry step.
-                DoneCrap = true;
+                GuideTaskDone = true;
             }
             catch (Exception e)
             {
@@ -664,10 +664,10 @@ namespace WindowsGame1
                 {
                     // Name entry is asynchronous. The new entry is added later in
                     // OnShowKeyboardInputSubmit, not here.
-                    result2 = Guide.BeginShowKeyboardInput(Game1.gamers[(int)controllers.CON1].player_num, "Top Ten Entry", "Please enter your name (only first 8 characters will be accepted)", myString, new AsyncCallback(OnShowKeyboardInputSubmit), null);
+                    keyboardResult = Guide.BeginShowKeyboardInput(Game1.gamers[(int)controllers.CON1].player_num, "Top Ten Entry", "Please enter your name (only first 8 characters will be accepted)", myString, new AsyncCallback(OnShowKeyboardInputSubmit), null);
                 }
                 else
-                    DoneCrap = true;
+                    GuideTaskDone = true;
             }
             catch (Exception)
             {

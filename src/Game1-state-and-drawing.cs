@@ -17,7 +17,7 @@ namespace WindowsGame1
         public static bool BossUnlocked = false;
 
         public static bool threadLoadDone = false;
-        public static bool threadLoadDone1 = false;
+        public static bool resourceLoadDone = false;
 
         public static string loadString = "Loading";
 

@@ -180,7 +180,7 @@ namespace WindowsGame1
 
                     // Boot waits for both the timeout and the first loader thread before it moves
                     // on.
-                    if (timeOut && threadLoadDone1)
+                    if (timeOut && resourceLoadDone)
                     {
                         try
                         {
@@ -549,7 +549,7 @@ namespace WindowsGame1
                     for (int i = 0; i < myStartMenu[0].Count; i++)
                         myStartMenu[0][i].Update(startMenuPosition, ref gameTime);
 
-                    int b4 = startMenuPosition;
+                    int previousPosition = startMenuPosition;
 
                     // Navigation is locked while the moves or controller overlays are open.
                     if (!showController && !ShowMoves && t1.TimerDone())
@@ -571,7 +571,7 @@ namespace WindowsGame1
                             startMenuPosition = 0;
                         else if (startMenuPosition > limit)
                             startMenuPosition = limit;
-                        if (b4 != startMenuPosition)
+                        if (previousPosition != startMenuPosition)
                             PlaySound(ref menu_Selection, "menu", ref SBank);
                     }
 
@@ -901,7 +901,7 @@ namespace WindowsGame1
                     }
 
                     // A press on either option runs the same high-score save. The option is acted
-                    // on later, once DoneCrap is set.
+                    // on later, once GuideTaskDone is set.
                     if (AnormalPRESS)
                     {
                         PlaySound(ref menu_Selection, "selected", ref SBank);
@@ -919,12 +919,12 @@ namespace WindowsGame1
 
                     }
 
-                    // DoneCrap marks the save as done. Only then are the scores written and the
+                    // GuideTaskDone marks the save as done. Only then are the scores written and the
                     // chosen option followed, with 0 going to select and resetting scores, and 1
                     // going to the title.
-                    if (DoneCrap && !Guide.IsVisible)
+                    if (GuideTaskDone && !Guide.IsVisible)
                     {
-                        DoneCrap = false;
+                        GuideTaskDone = false;
                         SaveHighScoreData();
                         switch (startMenuPosition)
                         {
@@ -1136,25 +1136,25 @@ namespace WindowsGame1
 
                             // With no storage chosen yet, a pad that is not signed in goes to the
                             // sign-in flow, and a signed-in pad goes straight to the device
-                            // selector through DoneCrap.
+                            // selector through GuideTaskDone.
                             if (!STORAGE_SELECTED)
                             {
-                                bool sign_ed_in1 = false;
-                                foreach(var none in Gamer.SignedInGamers.ToList())
+                                bool signedIn = false;
+                                foreach(var gamer in Gamer.SignedInGamers.ToList())
                                 {
-                                    if (none.PlayerIndex == gamers[veryFirst].player_num)
+                                    if (gamer.PlayerIndex == gamers[veryFirst].player_num)
                                     {
-                                        sign_ed_in1 = true;
-                                        gamerTAG = none.Gamertag;
+                                        signedIn = true;
+                                        gamerTAG = gamer.Gamertag;
                                     }
                                 }
 
-                                if (!sign_ed_in1 && !Guide.IsVisible)
+                                if (!signedIn && !Guide.IsVisible)
                                 {
                                     signIN = true;
                                     wait = true;
                                 }
-                                else DoneCrap = true;
+                                else GuideTaskDone = true;
                             }
                             else Gstate = GameState.StartMenu;
                         }
@@ -1169,41 +1169,41 @@ namespace WindowsGame1
                         {
                             if (!askStorage)
                             {
-                                bool sign_ed_in = false;
-                                foreach(var none in Gamer.SignedInGamers.ToList())
+                                bool signedIn = false;
+                                foreach(var gamer in Gamer.SignedInGamers.ToList())
                                 {
-                                    if (none.PlayerIndex == gamers[veryFirst].player_num)
+                                    if (gamer.PlayerIndex == gamers[veryFirst].player_num)
                                     {
-                                        sign_ed_in = true;
-                                        gamerTAG = none.Gamertag;
+                                        signedIn = true;
+                                        gamerTAG = gamer.Gamertag;
                                     }
                                 }
 
                                 // The sign-in prompt opens once per wait cycle. Returning here
                                 // ends the frame, so the Guide can take over.
-                                if (!sign_ed_in && !Guide.IsVisible && wait)
+                                if (!signedIn && !Guide.IsVisible && wait)
                                 {
                                     Guide.ShowSignIn(1, false);
                                     wait = false;
                                     return;
                                 }
 
-                                foreach(var none in Gamer.SignedInGamers.ToList())
+                                foreach(var gamer in Gamer.SignedInGamers.ToList())
                                 {
-                                    if (none.PlayerIndex == gamers[veryFirst].player_num)
+                                    if (gamer.PlayerIndex == gamers[veryFirst].player_num)
                                     {
-                                        sign_ed_in = true;
-                                        gamerTAG = none.Gamertag;
+                                        signedIn = true;
+                                        gamerTAG = gamer.Gamertag;
                                     }
                                 }
                                 // If the player is still not signed in after the prompt, a "play
                                 // without storage" question is shown. A accepts it and B offers
                                 // sign-in again. A signed-in player leaves the sign-in flow.
-                                if (!sign_ed_in)
+                                if (!signedIn)
                                     askStorage = true;
                                 else
                                 {
-                                    DoneCrap = true;
+                                    GuideTaskDone = true;
                                     signIN = false;
                                 }
                             }
@@ -1220,7 +1220,7 @@ namespace WindowsGame1
                                     wait = false;
                                     askStorage = false;
                                     signIN = false;
-                                    DoneCrap = false;
+                                    GuideTaskDone = false;
                                     Gstate = GameState.StartMenu;
                                     break;
 
@@ -1242,28 +1242,28 @@ namespace WindowsGame1
                         }
                     }
       
-                    if (DoneCrap && !Guide.IsVisible &&!STORAGE_SELECTED)
+                    if (GuideTaskDone && !Guide.IsVisible &&!STORAGE_SELECTED)
                     {
                         wait = false;
                         try
                             {
                                 // The device selector is asynchronous. It is opened once, and
-                                // result is polled each frame until it finishes.
+                                // storageResult is polled each frame until it finishes.
                                 if(!Guide.IsVisible && !GameSaveRequested)
                                   {
                                       GameSaveRequested = true;
-                                      result = Guide.BeginShowStorageDeviceSelector(gamers[0].player_num, null, null);
+                                      storageResult = Guide.BeginShowStorageDeviceSelector(gamers[0].player_num, null, null);
                                   }
 
 
                                   if (GameSaveRequested)
                                   {
-                                      if (result.IsCompleted)
+                                      if (storageResult.IsCompleted)
                                       {
                                           // and now you can retrieve the answer with EndShow... method
-                                          device = Guide.EndShowStorageDeviceSelector(result);
+                                          device = Guide.EndShowStorageDeviceSelector(storageResult);
                                           // A cancelled selector returns null. The request is
-                                          // cleared, and DoneCrap stays set, so the selector opens
+                                          // cleared, and GuideTaskDone stays set, so the selector opens
                                           // again next frame.
                                           if (device == null)
                                           {
@@ -1272,7 +1272,7 @@ namespace WindowsGame1
                                           }
                                           if (device.IsConnected)
                                           {
-                                              DoneCrap = false;
+                                              GuideTaskDone = false;
                                               STORAGE_SELECTED = true;
                                               // The default container and file and the
                                               // "gamesave.sav" file are each created if missing
@@ -1297,10 +1297,10 @@ namespace WindowsGame1
                             }
                             catch (Exception)
                             {
-                                // Any storage failure drops the request and sets DoneCrap again,
+                                // Any storage failure drops the request and sets GuideTaskDone again,
                                 // so the selector is tried again next frame.
                                 GameSaveRequested = false;
-                                DoneCrap = true;
+                                GuideTaskDone = true;
                                 STORAGE_SELECTED = false;
                                 break;
                             }
@@ -1316,12 +1316,12 @@ namespace WindowsGame1
                         bios_Pos++;
                         bios_Pos = bios_Pos % CURRENT_ROSTER_TOT;
 
-                        string dog = gameDatum[0].PlayerCharacterUsed;
+                        string characterName = gameDatum[0].PlayerCharacterUsed;
                         // The saved name "jmaikbot" is mapped to the hyphenated asset name
                         // "j-maik-bot" so the texture can be found.
-                        if (dog.ToLower() == "jmaikbot")
-                            dog = "j-maik-bot";
-                        ending = content.Load<Texture2D>(@"Content\graphics\select\" + dog);
+                        if (characterName.ToLower() == "jmaikbot")
+                            characterName = "j-maik-bot";
+                        ending = content.Load<Texture2D>(@"Content\graphics\select\" + characterName);
                         Gstate = GameState.TopScores;
                         TimeOutLimit = 10000f;
                         timeoutCount = 0;
@@ -1539,13 +1539,13 @@ namespace WindowsGame1
                         creditsEnded = true;
                     }
                     if (creditsEnded)
-                        if (DoneCrap && !Guide.IsVisible)
+                        if (GuideTaskDone && !Guide.IsVisible)
                         {
                             SaveHighScoreData();
                             titleimage = content.Load<Texture2D>(@"Content\graphics\titlescreen");
                             creditsEnded = false;
                             Gstate = GameState.QuitToMain;
-                            DoneCrap = false;
+                            GuideTaskDone = false;
 
                         }
                     break;
@@ -1682,7 +1682,7 @@ namespace WindowsGame1
                         {
 
                             PlaySound(ref menu_Selection, "selected", ref SBank);
-                            bool flag2 = false;
+                            bool needsModeMenu = false;
                             // Main menu entries are: 0 single, 1 versus, 2 team, 3 practice, 4 how
                             // to play, 5 options, 6 quit. Team, practice and options open the
                             // purchase offer in trial mode.
@@ -1691,11 +1691,11 @@ namespace WindowsGame1
                                 case (int)startMenuItems.START_BATTLE: //single
 
 
-                                    // Single does not set a state here. flag2 sends it to
+                                    // Single does not set a state here. needsModeMenu sends it to
                                     // ModeMenu, which then leads to SelectScreen.
                                     LoadSelectionScreens();
                                     Gtype = GameType.Single;
-                                    flag2 = true;
+                                    needsModeMenu = true;
                                     break;
                                 case (int)startMenuItems.START_PRACTICE: //practice
                                     if (!Guide.IsTrialMode)
@@ -1703,7 +1703,7 @@ namespace WindowsGame1
                                         Gstate = GameState.SelectScreen;
                                         LoadSelectionScreens();
                                         Gtype = GameType.Practice;
-                                        flag2 = true;
+                                        needsModeMenu = true;
                                     }
                                     else
                                     {
@@ -1718,7 +1718,7 @@ namespace WindowsGame1
                                     Gstate = GameState.SelectScreen;
                                     LoadSelectionScreens();
                                     Gtype = GameType.Versus;
-                                    flag2 = true;
+                                    needsModeMenu = true;
                                     break;
                                 case (int)startMenuItems.START_ASSAULT: //multi-mode
                                     if (!Guide.IsTrialMode)
@@ -1726,7 +1726,7 @@ namespace WindowsGame1
                                         Gstate = GameState.SelectScreen;
                                         LoadSelectionScreens();
                                         Gtype = GameType.TeamVS;
-                                        flag2 = true;
+                                        needsModeMenu = true;
                                     }
                                     else
                                     {
@@ -1787,7 +1787,7 @@ namespace WindowsGame1
                             gamers[veryFirst].Areleased = false;
                             // Modes that need a fighter go through the beginner/novice choice
                             // first, with the cursor on the last setting used.
-                            if (flag2)
+                            if (needsModeMenu)
                             {
                                 CreateModeMenu();
                                 Gstate = GameState.ModeMenu;
@@ -2005,10 +2005,10 @@ namespace WindowsGame1
                     // Options rows are built in this order: difficulty, versus timer, easy moves,
                     // BGM test, then optional super mode and artwork. menuPosition indexes them in
                     // the same order.
-                    listMenu useless = new listMenu();
+                    listMenu optionRow = new listMenu();
                     menu_element header = new menu_element("Game Difficulty:", view.Left,
                                                            view.Top, true);
-                    useless.Add(header);
+                    optionRow.Add(header);
 
                     // inPlayX is the spacing between values. At a width of 1280 it is 1280 / 3.2 /
                     // 8 = 50, so difficulty 1 to 8 sits at x = 640 + (i - 5) * 50 + 25, which runs
@@ -2016,110 +2016,110 @@ namespace WindowsGame1
                     int inPlayX = (int) (graphics.PreferredBackBufferWidth / (3.2F) / 8);
                     for (int i = 1; i < 9; i++)
                     {
-                        menu_element test2 = new menu_element(i,
+                        menu_element option = new menu_element(i,
                             graphics.PreferredBackBufferWidth / 2 + ((i - 5) * inPlayX) + inPlayX / 2,
                             view.Top, false);
-                        useless.Add(test2);
+                        optionRow.Add(option);
                     }
 
-                    myOptionsMenu.Add(useless);
+                    myOptionsMenu.Add(optionRow);
 
-                    useless = new listMenu();
+                    optionRow = new listMenu();
                     header = new menu_element("Versus Timer:", view.Left,
                                                            (int) (view.Top + gameFontSize * 6 * 30), true);
-                    useless.Add(header);
+                    optionRow.Add(header);
 
                     // The versus timer choices are 60, 120, 180 and 240 seconds, placed twice as
                     // far apart.
                     for (int i = 1; i <= 4; i++)
                     {
-                        menu_element test2 = new menu_element(i * 60,
+                        menu_element option = new menu_element(i * 60,
                             (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 3) * inPlayX * 2) + inPlayX / 2),
                             (int)(view.Top + gameFontSize * 6 * 30), false);
-                        useless.Add(test2);
+                        optionRow.Add(option);
                     }
 
-                    myOptionsMenu.Add(useless);
+                    myOptionsMenu.Add(optionRow);
 
-                    useless = new listMenu();
+                    optionRow = new listMenu();
                     header = new menu_element("Easy Moves Mode:", view.Left,
                                                            (int)(view.Top + gameFontSize * 6 * 60), true);
-                    useless.Add(header);
+                    optionRow.Add(header);
 
                     for (int i = 0; i <=1; i++)
                     {
-                        menu_element test2 = new menu_element(i,
+                        menu_element option = new menu_element(i,
                             (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2),
                             (int)(view.Top + gameFontSize * 6 * 60), false);
                         string temp = "ON";
                         if(i == 0)
                             temp = "OFF";
-                        test2.SetText(temp);
-                        useless.Add(test2);
+                        option.SetText(temp);
+                        optionRow.Add(option);
                     }
 
-                    myOptionsMenu.Add(useless);
+                    myOptionsMenu.Add(optionRow);
 
-                    useless = new listMenu();
+                    optionRow = new listMenu();
                     header = new menu_element("BGM Test:", view.Left,
                                                            (int)(view.Top + gameFontSize * 6 * 90), true);
-                    useless.Add(header);
+                    optionRow.Add(header);
 
                     // BGM tracks 1 to 11 map to bg enum values 0 to 10 when played.
                     for (int i = 1; i <= 11; i++)
                     {
-                        menu_element test2 = new menu_element(i,
+                        menu_element option = new menu_element(i,
                             graphics.PreferredBackBufferWidth / 2 + ((i - 5) * inPlayX) + inPlayX / 2,
                             (int)(view.Top + gameFontSize * 6 * 90), false);
-                        useless.Add(test2);
+                        optionRow.Add(option);
                     }
 
-                    myOptionsMenu.Add(useless);
+                    myOptionsMenu.Add(optionRow);
 
                     if (sModeUnlocked)
                     {
-                        useless = new listMenu();
+                        optionRow = new listMenu();
                         header = new menu_element("Super Mode:", view.Left,
                                                                (int)(view.Top + gameFontSize * 6 * 120), true);
-                        useless.Add(header);
+                        optionRow.Add(header);
 
                         for (int i = 0; i <= 1; i++)
                         {
-                            menu_element test2 = new menu_element(i,
+                            menu_element option = new menu_element(i,
                                 (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2),
                                 (int)(view.Top + gameFontSize * 6 * 120), false);
                             string temp = "ON";
                             if (i == 0)
                                 temp = "OFF";
-                            test2.SetText(temp);
-                            useless.Add(test2);
+                            option.SetText(temp);
+                            optionRow.Add(option);
                         }
 
-                        myOptionsMenu.Add(useless);
+                        myOptionsMenu.Add(optionRow);
                     }
                     if (ArtworkUnlocked)
                     {
 
                         // The artwork row sits one row lower when the super-mode row is there.
-                        float meow = 120;
+                        float artworkRowY = 120;
                         if (sModeUnlocked)
-                            meow = 150*6;
+                            artworkRowY = 150*6;
                         else
-                            meow = 125*6;
+                            artworkRowY = 125*6;
 
-                        useless = new listMenu();
+                        optionRow = new listMenu();
                         header = new menu_element("ArtWork:", view.Left,
-                                                               (int)(view.Top + gameFontSize * meow), true);
-                        useless.Add(header);
+                                                               (int)(view.Top + gameFontSize * artworkRowY), true);
+                        optionRow.Add(header);
 
-                        menu_element test2 = new menu_element(0,
+                        menu_element option = new menu_element(0,
                                 (int)(graphics.PreferredBackBufferWidth / 2 + ((0 - 2) * inPlayX * 2) + inPlayX / 2),
-                                (int)(view.Top + gameFontSize * meow), false);
+                                (int)(view.Top + gameFontSize * artworkRowY), false);
 
-                        test2.SetText("View");
-                        useless.Add(test2);
+                        option.SetText("View");
+                        optionRow.Add(option);
 
-                        myOptionsMenu.Add(useless);
+                        myOptionsMenu.Add(optionRow);
                     }
                     // In Options, startMenuPosition holds the BGM track number (1 to 11), not a
                     // menu cursor.
@@ -2268,18 +2268,18 @@ namespace WindowsGame1
                             PlaySound(ref menu_Selection, "menu", ref SBank);
                         t1.StartTimer();
                     }
-                    int hoe;
+                    int superModeValue;
                     if (superModeON)
-                        hoe = 1;
+                        superModeValue = 1;
                     else
-                        hoe = 0;
+                        superModeValue = 0;
 
                     myOptionsMenu[0].Update(ref gameTime, GameDifficulty);
                     myOptionsMenu[1].Update(ref gameTime, userMatchTime);
                     myOptionsMenu[2].Update(ref gameTime, EASY_MODE);
                     myOptionsMenu[3].Update(ref gameTime, startMenuPosition);
                     if (sModeUnlocked)
-                        myOptionsMenu[4].Update(ref gameTime, hoe);
+                        myOptionsMenu[4].Update(ref gameTime, superModeValue);
                     // Artwork is row 5 when super mode is unlocked and row 4 when it is not.
                     if (ArtworkUnlocked && sModeUnlocked)
                         myOptionsMenu[5].Update(ref gameTime, 0);

@@ -26,7 +26,7 @@ namespace WindowsGame1
         public static CustomGraphicsDeviceManager graphics;
         public static ContentManager content;
         public static ContentManager charContent;
-        IAsyncResult result,result2;
+        IAsyncResult storageResult,keyboardResult;
         public static Thread myThread,myThread2;
         public SignedInGamer signedInPlayer;
         public Video myVideo;
@@ -36,7 +36,7 @@ namespace WindowsGame1
 
         public List<string> UnlockedList = new List<string>();
         bool GameSaveRequested = false;
-        bool DoneCrap = false;
+        bool GuideTaskDone = false;
         public String gamerTAG = "PLR";
         public String myString = "PLR";
         bool trial = false;
@@ -628,7 +628,7 @@ namespace WindowsGame1
                 quadVertexDec1 = new VertexDeclaration(VertexPositionNormalTexture.VertexElements);
 
                 // The flag is set last; the thread ends when this method returns.
-                threadLoadDone1 = true;
+                resourceLoadDone = true;
 
 
    

@@ -3950,11 +3950,11 @@ namespace WindowsGame1
                         // draw. UpdateSprite puts both values back once the combo step ends.
                         Game1.hitTSize *= 1.05f;
                         Game1.hitAlpha -= 0.01f;
-                        Rectangle loc2 = new Rectangle(Game1.graphics.GraphicsDevice.Viewport.X,
+                        Rectangle comboSource = new Rectangle(Game1.graphics.GraphicsDevice.Viewport.X,
                                                        Game1.graphics.GraphicsDevice.Viewport.Y,
                                                        Game1.graphics.GraphicsDevice.Viewport.Width * 2,
                                                        Game1.graphics.GraphicsDevice.Viewport.Height * 2);
-                        DrawQuad(ref Game1.comboSFX, ref playerinfo, ref loc2, ref sf, Game1.hitAlpha, 0f);
+                        DrawQuad(ref Game1.comboSFX, ref playerinfo, ref comboSource, ref sf, Game1.hitAlpha, 0f);
                     }
                     DrawQuad(ref Game1.hitFXTexture, ref playerinfo, ref source, ref sf, Game1.hitAlpha, (float)Game1.gt.TotalRealTime.Milliseconds, ref c);
                 }

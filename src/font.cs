@@ -20,7 +20,7 @@ namespace WindowsGame1
 
         public string words;
         private char[] text;
-        public int x, y, scaleX, scaleY, width, heith, vx, vy;
+        public int x, y, scaleX, scaleY, width, height, vx, vy;
 
         private Texture2D f_sprite;
 
@@ -30,7 +30,7 @@ namespace WindowsGame1
 
             y = x = 0;
             scaleY = scaleX = 50;
-            heith = width = 100;
+            height = width = 100;
             // Upper-casing is needed because ConvertToSprite maps only capital letters to the
             // first row.
             words = words.ToUpper();
@@ -48,7 +48,7 @@ namespace WindowsGame1
 
             y = x = 0;
             scaleY = scaleX = 100;
-            heith = width = 100;
+            height = width = 100;
             words = words.ToUpper();
             text = words.ToCharArray();  //create sep words
 
@@ -86,7 +86,7 @@ namespace WindowsGame1
             }
             else //numbers & symbols start at 48 (don't have to do anything with that)
             {
-                temp_frame.Y = heith;
+                temp_frame.Y = height;
                 // Z sits at the start of the second row and digits follow it, offset by '.', so
                 // '0' lands at X 200.
                 if (c == 'Z') temp_frame.X = 0;

@@ -137,14 +137,14 @@ namespace WindowsGame1
         /// Neither this constructor nor the next one uses the text argument, so text stays empty
         /// until SetText is called.
         /// </summary>
-        public menu_element(String labelTextint, int x, int y,
+        public menu_element(String labelText, int x, int y,
                Color new_Color)
         {
             this.x = x;
             this.y = y;
             foreColor = new_Color;
         }
-        public menu_element(String labelTextint, int x, int y,
+        public menu_element(String labelText, int x, int y,
               Color new_Color, Color newSelColor)
         {
             this.x = x;

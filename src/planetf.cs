@@ -229,7 +229,7 @@ namespace WindowsGame1
                     // budget is used up afterwards.
                     if (hitCounter-- > 0)
                     {
-                        int ihkTemp = 50;
+                        int points = 50;
                         // Damage is read before DestroyProjectile runs, which resets
                         // projectile_damage to old_damage.
                         float tempDamage = projectile_damage;
@@ -241,9 +241,9 @@ namespace WindowsGame1
                         {
                             // Under super the projectile survives the hit, and the value passed on
                             // rises from 50 to 300.
-                            ihkTemp = 300;
+                            points = 300;
                         }
-                        ob1.TakeProjectileDamage((int)tempDamage, facing_right, projectile_strength, playerNum, ihkTemp);
+                        ob1.TakeProjectileDamage((int)tempDamage, facing_right, projectile_strength, playerNum, points);
                         // The vertical drift reverses when the last allowed hit is spent.
                         if (hitCounter == 0)
                             m_dSpriteVertSpeed *= -1;
