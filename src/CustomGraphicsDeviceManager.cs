@@ -42,7 +42,7 @@ namespace WindowsGame1
                     // Windowed modes are kept whatever their shape.
                     if (pp.IsFullScreen )
                     {
-                        float aspect = (float)pp.BackBufferWidth / (float)pp.BackBufferHeight;
+                        float aspect = pp.BackBufferWidth / (float)pp.BackBufferHeight;
 
                         if (aspect < WideScreenRatio)
                         {

@@ -251,7 +251,7 @@ namespace WindowsGame1
                             // The viewport is reset to normalCam before the pause overlay, so the
                             // menu is laid out against that viewport rather than whatever camera
                             // viewport the scene left set.
-                            graphics.GraphicsDevice.Viewport = (Viewport)this.normalCam;
+                            graphics.GraphicsDevice.Viewport = normalCam;
                             int logowidth = (int)(logoimage.Width * 0.5);
                             int logoheight = (int)(logoimage.Height * 0.5);
 
@@ -261,12 +261,12 @@ namespace WindowsGame1
                                 int dasizeheight = (int)(graphics.PreferredBackBufferHeight * 0.8f);
                                 // 1.3333334 is 4:3, so the controller picture keeps that aspect.
                                 // At a height of 576 it is 768 wide.
-                                int dasizewidth = (int)((float)dasizeheight * 1.3333334f);
+                                int dasizewidth = (int)(dasizeheight * 1.3333334f);
                                
                                 Color shade = new Color(new Vector4(0.5f, 0.5f, 0.8f, 0.9f));
                                 int overheight, overwidth;
                                 overheight = (int)(graphics.PreferredBackBufferHeight * 0.45);
-                                overwidth = (int)(overheight);
+                                overwidth = overheight;
 
                                 TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(overwidth * 1.1f),
                                    (int)(graphics.PreferredBackBufferHeight / 2 - overheight * 1.5f / 2.0f), (int)(overwidth *  2.2f), (int)(overheight * 1.5f)), shade);              
@@ -290,7 +290,7 @@ namespace WindowsGame1
                                 Color shade = new Color(new Vector4(0.5f, 0.5f, 0.8f, 0.9f));
                                 int overheight, overwidth;
                                 overheight = (int)(graphics.PreferredBackBufferHeight * 0.45);
-                                overwidth = (int)(overheight);
+                                overwidth = overheight;
 
                                 TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(overwidth * 1.1f),
                                      (int)(graphics.PreferredBackBufferHeight / 2 - overheight * 1.5f / 2.0f), (int)(overwidth * 2.2f), (int)(overheight * 1.5f)), shade);
@@ -326,7 +326,7 @@ namespace WindowsGame1
                                          0.9f));
                                     int fouroverheight, fouroverwidth;
                                     fouroverheight = (int)(graphics.PreferredBackBufferHeight * 0.05);
-                                    fouroverwidth = (int)(fouroverheight * 4);
+                                    fouroverwidth = fouroverheight * 4;
 
                                     TitleBatch.DrawString(gamefont, "Are You Sure?", new Vector2(graphics.PreferredBackBufferWidth / 2, 
                                         (int)(graphics.PreferredBackBufferHeight / 2 - gamefont.LineSpacing * 0.5)),
@@ -354,7 +354,7 @@ namespace WindowsGame1
                             Color shade = new Color(new Vector4(0.91f, 0.5f, 0.2f, 0.8f));
                             int overheight, overwidth;
                             overheight = (int)(graphics.PreferredBackBufferHeight * 0.55);
-                            overwidth = (int)(overheight); 
+                            overwidth = overheight; 
 
                             TitleBatch.Begin(SpriteBlendMode.AlphaBlend);
                             TitleBatch.Draw(backdrop, new Rectangle(graphics.PreferredBackBufferWidth / 2 - (int)(overwidth * 1.1f), view.Top,
@@ -567,7 +567,7 @@ namespace WindowsGame1
                       try
                       {
 
-                          DrawTexture(ref quadEffect, ref quad, ref logoimage, (float)view.Width, (float)view.Height, 0, 0, 0);
+                          DrawTexture(ref quadEffect, ref quad, ref logoimage, view.Width, view.Height, 0, 0, 0);
 
                           TitleBatch.Begin();
 
@@ -733,7 +733,7 @@ namespace WindowsGame1
 
                    case GameState.TopScores:
                        TitleBatch.Begin();
-                       int endswidthTop = (int)(view.Height);
+                       int endswidthTop = view.Height;
                         int endsheightTop = (endswidthTop);
 
 

@@ -605,7 +605,7 @@ namespace WindowsGame1
                 // name holds only printable ASCII.
                 for (int a = 0; a < chars.Length; a++)
                 {
-                    if (((int)chars[a] < 32) || ((int)chars[a] > 126))
+                    if ((chars[a] < 32) || (chars[a] > 126))
                         chars[a] = '?';
 
                 }

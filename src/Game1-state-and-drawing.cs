@@ -378,8 +378,8 @@ namespace WindowsGame1
                         platformOffset = (screenheight * 1.01426f);
                    // The two bubble layers use the same area but opposite tilts (+5 and -5
                    // degrees), and each is started right after loading.
-                   myWeather.LoadWeather("bubbles", -3, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), (int)(totalview.Height * 2)), ref content, MathHelper.ToRadians(5f));
-                   myWeatherLayer2.LoadWeather("bubbles", -1.5f, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), (int)(totalview.Height * 2)), ref content, MathHelper.ToRadians(-5f));
+                   myWeather.LoadWeather("bubbles", -3, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), totalview.Height * 2), ref content, MathHelper.ToRadians(5f));
+                   myWeatherLayer2.LoadWeather("bubbles", -1.5f, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), totalview.Height * 2), ref content, MathHelper.ToRadians(-5f));
                    myWeather.Start();
                    myWeatherLayer2.Start();
                     // 70/6 is about 11.67, seven times the baseline object speed of 10/6 (about
@@ -410,7 +410,7 @@ namespace WindowsGame1
                     platformSeed = (graphics.PreferredBackBufferWidth * 1.3255f);
                     
                     platformOffset = (screenheight * 0.174f);
-                    myWeather.LoadWeather("blizzard", 1.5f, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), (int)(totalview.Height * 2)), ref content);
+                    myWeather.LoadWeather("blizzard", 1.5f, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1f), totalview.Height * 2), ref content);
                     myWeatherLayer2.LoadWeather("blizzard", 3.2f, 1, new Rectangle(totalview.Width / 2 - 150, -300, (int)(totalview.Width * 1.2f), (int)(totalview.Height * 2.2f)), ref content, MathHelper.ToRadians(25));
                     myWeather.Start();
                     myWeatherLayer2.Start();
@@ -587,7 +587,6 @@ namespace WindowsGame1
 
         protected void DrawBackground(SpriteBatch back)
         {
-            GameState g = Game1.Gstate;
             // The backdrop is stretched to fill the whole screen whatever its source size.
             Rectangle pos = new Rectangle(0, 0, screenwidth, screenheight);
             back.Draw(bgImage, pos, Color.White);

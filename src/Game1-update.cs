@@ -22,7 +22,7 @@ namespace WindowsGame1
             GamePadState currGPState = GamePad.GetState(PlayerIndex.One);
             double ElapsedTimeMS = gameTime.ElapsedGameTime.TotalMilliseconds;
 
-            gt = (GameTime) gameTime;
+            gt = gameTime;
 
             bool startPressed = gamers[veryFirst].controller_state[(int)control.start];
             bool startRelease = gamers[veryFirst].StartReleased;
@@ -1419,7 +1419,7 @@ namespace WindowsGame1
                             gmusic = m_SoundBank.GetCue("credits");
                             // The credits start one back-buffer height down, which is just off the
                             // bottom of the screen, and scroll up.
-                            creditPos = (int) (graphics.PreferredBackBufferHeight);
+                            creditPos = graphics.PreferredBackBufferHeight;
                             endingText = DoOpenFile(StorageContainer.TitleLocation + "\\" + "Content" + "\\" + "text"
                                                     + "\\" + "credits.txt");
                             PlayMusic(ref gmusic, "credits");
@@ -1464,7 +1464,7 @@ namespace WindowsGame1
                             if (smusic.IsPlaying)
                                 smusic.Stop(AudioStopOptions.Immediate);
                             gmusic = m_SoundBank.GetCue("credits");
-                            creditPos = (int) (graphics.PreferredBackBufferHeight);
+                            creditPos = graphics.PreferredBackBufferHeight;
                             endingText = DoOpenFile(StorageContainer.TitleLocation + "\\" + "Content" + "\\" + "text"
                                                     + "\\" + "credits.txt");
                             PlayMusic(ref gmusic, "credits");
@@ -1509,7 +1509,7 @@ namespace WindowsGame1
                             if (smusic.IsPlaying)
                                 smusic.Stop(AudioStopOptions.Immediate);
                             gmusic = m_SoundBank.GetCue("credits");
-                            creditPos = (int) (graphics.PreferredBackBufferHeight);
+                            creditPos = graphics.PreferredBackBufferHeight;
                             endingText = DoOpenFile(StorageContainer.TitleLocation + "\\" + "Content" + "\\" + "text"
                                                     + "\\" + "credits.txt");
                             PlayMusic(ref gmusic, "credits");
@@ -2034,7 +2034,7 @@ namespace WindowsGame1
                     for (int i = 1; i <= 4; i++)
                     {
                         menu_element option = new menu_element(i * 60,
-                            (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 3) * inPlayX * 2) + inPlayX / 2),
+                            graphics.PreferredBackBufferWidth / 2 + ((i - 3) * inPlayX * 2) + inPlayX / 2,
                             (int)(view.Top + gameFontSize * 6 * 30), false);
                         optionRow.Add(option);
                     }
@@ -2049,7 +2049,7 @@ namespace WindowsGame1
                     for (int i = 0; i <=1; i++)
                     {
                         menu_element option = new menu_element(i,
-                            (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2),
+                            graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2,
                             (int)(view.Top + gameFontSize * 6 * 60), false);
                         string temp = "ON";
                         if(i == 0)
@@ -2086,7 +2086,7 @@ namespace WindowsGame1
                         for (int i = 0; i <= 1; i++)
                         {
                             menu_element option = new menu_element(i,
-                                (int)(graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2),
+                                graphics.PreferredBackBufferWidth / 2 + ((i - 2) * inPlayX * 2) + inPlayX / 2,
                                 (int)(view.Top + gameFontSize * 6 * 120), false);
                             string temp = "ON";
                             if (i == 0)
@@ -2113,7 +2113,7 @@ namespace WindowsGame1
                         optionRow.Add(header);
 
                         menu_element option = new menu_element(0,
-                                (int)(graphics.PreferredBackBufferWidth / 2 + ((0 - 2) * inPlayX * 2) + inPlayX / 2),
+                                graphics.PreferredBackBufferWidth / 2 + ((0 - 2) * inPlayX * 2) + inPlayX / 2,
                                 (int)(view.Top + gameFontSize * artworkRowY), false);
 
                         option.SetText("View");

@@ -474,7 +474,7 @@ namespace WindowsGame1
                 BackgroundBatch = new SpriteBatch(graphics.GraphicsDevice);
 
                 // 1280 / 800 / 6 ≈ 0.267.
-                gameFontSize = (float)((float)(graphics.PreferredBackBufferWidth / 800f / 6));
+                gameFontSize = graphics.PreferredBackBufferWidth / 800f / 6;
 
 
 
@@ -590,8 +590,7 @@ namespace WindowsGame1
                     // The enum name cannot contain a hyphen, so it is mapped to the hyphenated
                     // file name of the asset.
                     if (name == "jmaikbot") name = "j-maik-bot";
-                    Texture2D temp = content.Load<Texture2D>("Content\\graphics\\action\\" + name);
-                    char_actions.Add(temp);
+                    char_actions.Add(content.Load<Texture2D>("Content\\graphics\\action\\" + name));
                 }
 
                 LoadAllCharacters();

@@ -1580,7 +1580,7 @@ namespace WindowsGame1
 
                                 if (power >= 70)
                                 {
-                                    if (spriteY - (scaleY * 1.2 * (double)player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
+                                    if (spriteY - (scaleY * 1.2 * player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
                                         controller_state[(int)control.pwrup] = true;
                                 }
                                 else
@@ -1770,7 +1770,7 @@ namespace WindowsGame1
                 score_now += 1000;
                 // (scaleX / |scaleX|) gives the facing sign, so the push is always opposite to the
                 // way the bot faces.
-                m_dSpriteHorizSpeed = -20f * ((float)(scaleX) / Math.Abs(scaleX));
+                m_dSpriteHorizSpeed = -20f * (scaleX / Math.Abs(scaleX));
                 m_dSpriteVertSpeed = -20f;
             }
 
@@ -1923,7 +1923,7 @@ namespace WindowsGame1
                         {
                             // The bot only adds the boosted jump when it can expect to reach the
                             // human's height with 1.2 × height × power stat divided by GRAVITY.
-                            if (spriteY - (scaleY * 1.2 * (double)player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
+                            if (spriteY - (scaleY * 1.2 * player_stats[(int)attributes.power]) / Game1.GRAVITY > el1_y)
                                 controller_state[(int)control.pwrup] = true;
                         }
                         else
@@ -2342,15 +2342,13 @@ namespace WindowsGame1
                 if (power < MAX_POWER && superTimer.TimerDone())
                 {
                    
-                    float add1 = 1;
-
                     // In super mode, humans also gain a flat 10 per step on top of the time-based
                     // gain.
                     if (Game1.superModeON && !AI)
                         power += 10;
 
                     if (health < 25)
-                        power +=(PTIME_RATE * 2) * add1 * gt.ElapsedGameTime.Milliseconds;
+                        power +=(PTIME_RATE * 2) * gt.ElapsedGameTime.Milliseconds;
                     else
                         power +=(PTIME_RATE * 0.65f) * gt.ElapsedGameTime.Milliseconds;
 
@@ -2787,7 +2785,7 @@ namespace WindowsGame1
 
                                 // Acceleration per step is 5 × FRICTION, capped at MaxSpeed. The
                                 // cast truncates the capped value.
-                                m_dSpriteHorizSpeed += add_speed * (float)Game1.FRICTION;
+                                m_dSpriteHorizSpeed += add_speed * Game1.FRICTION;
 
                                 if (m_dSpriteHorizSpeed > MaxSpeed)
                                     m_dSpriteHorizSpeed = (int)MaxSpeed;
@@ -2848,7 +2846,7 @@ namespace WindowsGame1
                                 if (OldAnimation != animations[(int)player_state] && shadowOn)
                                     OldAnimation.ClearShadows();
 
-                                m_dSpriteHorizSpeed -= add_speed * (float)Game1.FRICTION;
+                                m_dSpriteHorizSpeed -= add_speed * Game1.FRICTION;
                                 if (m_dSpriteHorizSpeed < -MaxSpeed)
                                     m_dSpriteHorizSpeed = (int)-MaxSpeed;
                                 if (scaleX > 0)
@@ -3956,7 +3954,7 @@ namespace WindowsGame1
                                                        Game1.graphics.GraphicsDevice.Viewport.Height * 2);
                         DrawQuad(ref Game1.comboSFX, ref playerinfo, ref comboSource, ref sf, Game1.hitAlpha, 0f);
                     }
-                    DrawQuad(ref Game1.hitFXTexture, ref playerinfo, ref source, ref sf, Game1.hitAlpha, (float)Game1.gt.TotalRealTime.Milliseconds, ref c);
+                    DrawQuad(ref Game1.hitFXTexture, ref playerinfo, ref source, ref sf, Game1.hitAlpha, Game1.gt.TotalRealTime.Milliseconds, ref c);
                 }
                 else if (player_state == action.sblock)
                 {
@@ -3976,7 +3974,7 @@ namespace WindowsGame1
                     // S_BLOCK_BREAKD (200) is used here as the bubble quad size.
                     Rectangle source = new Rectangle(0, 0, S_BLOCK_BREAKD, S_BLOCK_BREAKD);
                     SpriteEffects sf = SpriteEffects.None;
-                    DrawQuad(ref Game1.bubblesFXTexture, ref playerinfo, ref source, ref sf, 1f, (float)Game1.gt.TotalRealTime.Milliseconds);
+                    DrawQuad(ref Game1.bubblesFXTexture, ref playerinfo, ref source, ref sf, 1f, Game1.gt.TotalRealTime.Milliseconds);
                 }
                 DrawComboString(ref drawBatch);
             }catch(Exception dafuq)
@@ -4214,7 +4212,7 @@ namespace WindowsGame1
                             power -= 100;
                             score_now += 1000;
 
-                            m_dSpriteHorizSpeed = -20f * ((float)(scaleX) / Math.Abs(scaleX));
+                            m_dSpriteHorizSpeed = -20f * (scaleX / Math.Abs(scaleX));
                             m_dSpriteVertSpeed = -20f;
                         }
                         else
@@ -4790,7 +4788,7 @@ namespace WindowsGame1
                                 if (!facing_right) factor *= -1;
 
                                 m_dSpriteVertSpeed -= 8;
-                                m_dSpriteHorizSpeed -= (int)(10) * factor;
+                                m_dSpriteHorizSpeed -= 10 * factor;
                                 gobjects.PlaySound(ref Game1.ready,"counter",ref Game1.SBank);
 
                                 ob2.score_now += 500;
@@ -4856,7 +4854,7 @@ namespace WindowsGame1
                                 if (!facing_right) factor *= -1;
 
                                 m_dSpriteVertSpeed -= 8;
-                                m_dSpriteHorizSpeed -= (int)(10) * factor;
+                                m_dSpriteHorizSpeed -= 10 * factor;
                                 gobjects.PlaySound(ref Game1.ready, "counter", ref Game1.SBank);
 
                                 ob2.score_now += 500;

@@ -187,7 +187,7 @@ namespace WindowsGame1
         {
             quad.SetSize(w, h);
             qE.Texture = image;
-            qE.World = Matrix.CreateTranslation((float)x, (float)y, 0);
+            qE.World = Matrix.CreateTranslation(x, y, 0);
             qE.View = Game1.viewMatrix;
     
             qE.Begin();
@@ -196,7 +196,7 @@ namespace WindowsGame1
             {
             // Translation is applied before rotation, so a non-zero angle turns the layer around
             // the world origin, not around its own centre.
-            Game1.quadEffect.World = Matrix.CreateTranslation((float)x, (float)y, (float)z) * Matrix.CreateRotationZ(angle);
+            Game1.quadEffect.World = Matrix.CreateTranslation(x, y, (float)z) * Matrix.CreateRotationZ(angle);
                 quad.SetSize(w, h);
 
                 foreach (EffectPass p in qE.CurrentTechnique.Passes)

@@ -202,7 +202,7 @@ namespace WindowsGame1
                     if (hitCounter-- > 0)
                     {
                         int k = 50;
-                        float pd = (float)projectile_damage;
+                        float pd = projectile_damage;
                         if (!SUPER_ON)
                             DestroyProjectile();
 

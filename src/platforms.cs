@@ -129,10 +129,10 @@ namespace WindowsGame1
         public void CreatePlatforms(string name, ref ContentManager content, Rectangle p1, int num_of_platforms, int seed, int offset)
         {
             p_name = name;
-            spriteX = (int)p1.X;
-            spriteY = (int)p1.Y;
-            scaleX = (int)p1.Width;
-            scaleY = (int)p1.Height;
+            spriteX = p1.X;
+            spriteY = p1.Y;
+            scaleX = p1.Width;
+            scaleY = p1.Height;
             p_number = num_of_platforms;
             p_sprite = content.Load<Texture2D>(p_path + p_name + "_plat");
             col_sprite = content.Load<Texture2D>(p_path + p_name + "_col");
@@ -192,7 +192,7 @@ namespace WindowsGame1
             {
 
                 if (IsAnimated)
-                    p_animation.DrawFrame(drawBatch, new Rectangle((int)spriteX, (int)spriteY, (int)Math.Abs((int)scaleX), (int)scaleY), facing, tint);
+                    p_animation.DrawFrame(drawBatch, new Rectangle((int)spriteX, (int)spriteY, Math.Abs((int)scaleX), (int)scaleY), facing, tint);
                 else
                 {
                     // The yellow pillar is a quarter of the platform width, centred at 3/8 of it,
@@ -212,7 +212,7 @@ namespace WindowsGame1
             {
 
                 if (IsAnimated)
-                    p_animation.DrawFrame(drawBatch, new Rectangle((int)spriteX, (int)spriteY, (int)Math.Abs((int)scaleX), (int)scaleY), facing, tint);
+                    p_animation.DrawFrame(drawBatch, new Rectangle((int)spriteX, (int)spriteY, Math.Abs((int)scaleX), (int)scaleY), facing, tint);
                 else
                 {
                     for (int i = 0; i < level_platforms.Count; i++)

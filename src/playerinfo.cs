@@ -164,7 +164,7 @@ namespace WindowsGame1
 
                 // Power is scaled against 300 without clamping, so 300 power fills the bar; more
                 // power draws past it.
-                info[i].power = (float)p[i].power / 300f;
+                info[i].power = p[i].power / 300f;
             } //end of initializing the array of players info
         }
 

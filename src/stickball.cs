@@ -286,7 +286,7 @@ namespace WindowsGame1
                     if (hitCounter-- > 0)
                     {
                         int k = 50;
-                        float pd = (float)projectile_damage;
+                        float pd = projectile_damage;
                         // A non-super hit ends the ball at once, which also clears stickTimerON.
                         if (!SUPER_ON)
                             DestroyProjectile();
