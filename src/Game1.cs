@@ -380,7 +380,7 @@ namespace WindowsGame1
                     STARSON = false;
                     SuperON = false;
                     SuperComboON = false;
-                    //step numero 2 SETUP THE DISPLAY AREA OF INFO FOR PLAYERS
+                    //SETUP THE DISPLAY AREA OF INFO FOR PLAYERS
 
                     gamedisplay.Load(ref content, ref gamers);
                     gamedisplay.CreateDisplayArea(gamers.Length, view);

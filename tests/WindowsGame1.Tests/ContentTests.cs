@@ -13,9 +13,8 @@ namespace WindowsGame1.Tests
         readonly GameFixture fixture;
         public ContentTests(GameFixture fixture) { this.fixture = fixture; }
 
-        // Jobs 14, 16 and 18 for the whole cast (issues 5 and 7): each fighter, yaatom included,
-        // loads with its projectiles on a stage of its own, walks (bubbles on the water stage),
-        // shows its moves on the pause screen, and wins a Versus match.
+        // Each fighter, yaatom included, loads with its projectiles on a stage of its own, walks
+        // (bubbles on the water stage), shows its moves on the pause screen, and wins a Versus match.
         [Fact]
         public void EveryFighterOnEveryStageLoadsAndWins()
         {
@@ -48,8 +47,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 10 for the whole cast (issue 5): each fighter's story, the arcade prelude, loads
-        // through the program's own loading state.
+        // Each fighter's story, the arcade prelude, loads through the program's own loading state.
         [Fact]
         public void EveryFightersStoryLoads()
         {

@@ -17,7 +17,7 @@ namespace WindowsGame1.Tests
 
         static bool Fighting(GameState s) { return s == GameState.PlayGame; }
 
-        // Job 7: Classic sets BeginnerMODE off, Beginner on, and each leads to character select.
+        // Classic sets BeginnerMODE off, Beginner on, and each leads to character select.
         [Fact]
         public void ModeMenuSetsBeginnerMode()
         {
@@ -38,9 +38,9 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 8, 9, 11, 14, 15 and 18: two players join Versus, pick fighters, colours and a
+        // Two players join Versus, pick fighters, colours and a
         // stage; the match loads, counts down, and when the timer runs out the healthier wins.
-        // ant and fosforo also show that every fighter's portrait loads (issue 7).
+        // ant and fosforo also show that every fighter's portrait loads.
         [Fact]
         public void VersusRunsToTheHealthierWinner()
         {
@@ -60,7 +60,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 8, 9 and 11: after a fast reload of the select screen its faces, names and stage
+        // After a fast reload of the select screen its faces, names and stage
         // previews still stand, and the players pick and fight as before.
         [Fact]
         public void FastReloadedSelectScreenStillLeadsToTheFight()
@@ -76,7 +76,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 8 and 9 in the trial: only stickman and bigguy, and only the first two stages.
+        // In the trial: only stickman and bigguy, and only the first two stages.
         [Fact]
         public void TrialLocksFightersAndStages()
         {
@@ -96,7 +96,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 10 and 18: a won arcade match moves the ladder on to the next roster fighter.
+        // A won arcade match moves the ladder on to the next roster fighter.
         [Fact]
         public void ArcadeWinMovesUpTheLadder()
         {
@@ -113,7 +113,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 10 in the trial: after one match the run goes back to the title.
+        // In the trial: after one match the run goes back to the title.
         [Fact]
         public void TrialArcadeEndsAfterOneMatch()
         {
@@ -143,7 +143,7 @@ namespace WindowsGame1.Tests
             game.Expect(GameState.Continue, 2000);
         }
 
-        // Jobs 10 and 19: a lost arcade match opens Continue; its 10 s countdown runs out to the title.
+        // A lost arcade match opens Continue; its 10 s countdown runs out to the title.
         [Fact]
         public void LostArcadeOffersContinueThenTimesOut()
         {
@@ -155,7 +155,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 19: Yes on Continue goes back to character select.
+        // Yes on Continue goes back to character select.
         [Fact]
         public void ContinueYesReturnsToSelect()
         {
@@ -167,7 +167,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 16 and 17: a punch at close range hurts; Start pauses, Move List shows the bios' moves.
+        // A punch at close range hurts; Start pauses, Move List shows the bios' moves.
         [Fact]
         public void PunchHurtsAndPauseShowsTheMoves()
         {
@@ -188,7 +188,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 16: the right trigger opens special input; a fireball's motion fires a projectile.
+        // The right trigger opens special input; a fireball's motion fires a projectile.
         [Fact]
         public void FireballMotionFiresAProjectile()
         {
@@ -207,7 +207,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 16: with the left shoulder held a punch breaks only a guard; on an open fighter it
+        // With the left shoulder held a punch breaks only a guard; on an open fighter it
         // hurts and costs no power, from the right as from the left.
         [Fact]
         public void ShoulderPunchFromTheRightHurtsAnOpenFighter()
@@ -228,7 +228,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 16: stickman's super (as its input asks for it) fires the big shot, and the
+        // stickman's super (as its input asks for it) fires the big shot, and the
         // fighter stands and moves again afterwards.
         [Fact]
         public void FighterActsAgainAfterItsSuper()
@@ -248,7 +248,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 16: a bot draws its choices anew each time, even when every frame takes as long.
+        // A bot draws its choices anew each time, even when every frame takes as long.
         [Fact]
         public void BotChoicesVaryOnAnEvenClock()
         {
@@ -282,7 +282,7 @@ namespace WindowsGame1.Tests
             for (int t = 0; t < ms; t += 20) game.Step(20);
         }
 
-        // Jobs 17 and 30: Quit on the pause menu asks again; Yes goes back to the title.
+        // Quit on the pause menu asks again; Yes goes back to the title.
         [Fact]
         public void PauseQuitYesReturnsToTitle()
         {
@@ -298,7 +298,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 13 and 30: Practice refills health and has no victory; its pause menu toggles the
+        // Practice refills health and has no victory; its pause menu toggles the
         // A.I. and goes back to select.
         [Fact]
         public void PracticeRefillsHealthAndItsMenuWorks()
@@ -318,7 +318,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 12: Assault puts one player against three computer fighters.
+        // Assault puts one player against three computer fighters.
         [Fact]
         public void AssaultIsOneAgainstThree()
         {

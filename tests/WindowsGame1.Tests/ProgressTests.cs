@@ -20,7 +20,7 @@ namespace WindowsGame1.Tests
             return File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "WindowsGame1", "Battle-SX", name));
         }
 
-        // Jobs 10, 20, 21, 22 and 23: eleven wins clear the ladder; the ending, master screen and
+        // Eleven wins clear the ladder; the ending, master screen and
         // unlocks follow, progress is saved, the credits roll, and a top score takes a name.
         [Fact]
         public void ClearedLadderEndsWithUnlocksCreditsAndNameEntry()
@@ -65,7 +65,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 24 and 28: Options changes the difficulty and the versus timer; B saves them.
+        // Options changes the difficulty and the versus timer; B saves them.
         [Fact]
         public void OptionsChangeSettingsAndBSavesThem()
         {
@@ -86,7 +86,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 25: with artwork unlocked, Options opens the viewer; left/right switch the picture.
+        // With artwork unlocked, Options opens the viewer; left/right switch the picture.
         [Fact]
         public void ArtworkViewerSwitchesPictures()
         {
@@ -112,7 +112,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 26: How to play shows instructions.txt.
+        // How to play shows instructions.txt.
         [Fact]
         public void HowToPlayShowsTheInstructions()
         {
@@ -126,7 +126,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 27: in the trial the locked entries open the offer; A goes to the marketplace,
+        // In the trial the locked entries open the offer; A goes to the marketplace,
         // which buys nothing, and the game is still a trial on the title.
         [Fact]
         public void TrialOfferBuysNothing()

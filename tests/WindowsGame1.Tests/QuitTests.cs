@@ -19,7 +19,7 @@ namespace WindowsGame1.Tests
             Thread.Sleep(800);
         }
 
-        // Jobs 29 and 27 and the keyboard stand-in: the program, started as a player starts it, is
+        // The program, started as a player starts it, is
         // driven from the keyboard (J is A, W is up, K is B) from the title to the main menu's Quit;
         // the trial shows the offer first, and B there closes the game cleanly.
         [Fact]

@@ -14,7 +14,7 @@ namespace WindowsGame1.Tests
         readonly GameFixture fixture;
         public StartTests(GameFixture fixture) { this.fixture = fixture; }
 
-        // Jobs 1-3: boot with the disclaimer, the logo card and the intro video, then the title screen.
+        // Boot with the disclaimer, the logo card and the intro video, then the title screen.
         [Fact]
         public void StartReachesTheTitleScreen()
         {
@@ -27,7 +27,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Jobs 4 and 28: the local profile signs in, the storage folder holds both save files, which load.
+        // The local profile signs in, the storage folder holds both save files, which load.
         [Fact]
         public void SignInChoosesStorageAndLoadsTheSaves()
         {
@@ -41,7 +41,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 5: left idle, the title runs the attract loop: story, a bio, the top-ten table.
+        // Left idle, the title runs the attract loop: story, a bio, the top-ten table.
         [Fact]
         public void IdleTitleCyclesTheAttractLoop()
         {
@@ -56,7 +56,7 @@ namespace WindowsGame1.Tests
             });
         }
 
-        // Job 6: the main menu wraps over its seven entries, and B goes back to the title.
+        // The main menu wraps over its seven entries, and B goes back to the title.
         [Fact]
         public void MainMenuWrapsAndBReturns()
         {
